@@ -1,0 +1,6 @@
+using System.Drawing;
+namespace Renvaren.UICharts
+{
+	internal delegate Font GetFontDelegate();
+	internal delegate SolidBrush GetForeBrushDelegate();
+}
