@@ -321,7 +321,7 @@ namespace Renvaren.UICharts
 
 		internal Series GetDataSeries(bool bPrimary)
 		{
-			DisplayType type = bPrimary == true ? DisplayType.Primary : DisplayType.Secondary;
+			DisplayType type = bPrimary == true ? DisplayType.PrimaryData : DisplayType.SecondaryData;
 			for (int i = 0;i < Count;i++)
 			{
 				if (this[i].DisplayType == type)

@@ -238,7 +238,7 @@ namespace Renvaren.UICharts
 			AxisLabelDisplay display = labels.DisplayType;
 			m_labelFont = labels.Font;
 			m_labelFontH = labels.FontHeight;
-			if (display == AxisLabelDisplay.None || this.m_axis.m_displayType == AxisLabelDisplay.None)
+			if (display == AxisLabelDisplay.Invisible || this.m_axis.m_displayType == AxisDisplay.Hidden)
 			{
 				m_labelSize = 0;
 				return;
@@ -373,7 +373,7 @@ namespace Renvaren.UICharts
 		{
 			AxisLabels labels = m_axis.Labels;
 			AxisLabelDisplay display = labels.DisplayType;
-			if (display == AxisLabelDisplay.None)
+			if (display == AxisLabelDisplay.Invisible)
 				return labelPosY;
 
 			if ((display & AxisLabelDisplay.NextToAxis) != 0)
@@ -430,7 +430,7 @@ namespace Renvaren.UICharts
 					j = m_gridHelper[i].LabelSize.Width;
 					x = m_gridHelper[i].Position;
 
-					if (position == AxisLabelPosition.Ticks)
+					if (position == AxisLabelPosition.OnTickmarkCenter)
 					{
 						if (x + j/2 <= left)
 						{
@@ -468,7 +468,7 @@ namespace Renvaren.UICharts
 				{
 					j = m_gridHelper[0].LabelSize.Width;
 					x = m_gridHelper[0].Position;
-					if (position == AxisLabelPosition.Ticks)
+					if (position == AxisLabelPosition.OnTickmarkCenter)
 						x -= j / 2;
 					else if (position == AxisLabelPosition.BetweenTickmarks)
 						x += (sizeMinus2Units - j) / 2;
@@ -487,7 +487,7 @@ namespace Renvaren.UICharts
 				{
 					j = m_gridHelper[gridsCount - 1].LabelSize.Width;
 					x = m_gridHelper[gridsCount - 1].Position;
-					if (position == AxisLabelPosition.Ticks)
+					if (position == AxisLabelPosition.OnTickmarkCenter)
 						x -= j / 2;
 					else if (position == AxisLabelPosition.BetweenTickmarks)
 						x += (sizeMinus2Units - j) / 2;
@@ -498,7 +498,7 @@ namespace Renvaren.UICharts
 					gridsCount--;
 				}
 
-				if (position == AxisLabelPosition.Ticks)
+				if (position == AxisLabelPosition.OnTickmarkCenter)
 				{
 					// main draw
 					while (i < gridsCount)
@@ -627,7 +627,7 @@ namespace Renvaren.UICharts
 		{
 			AxisLabels labels = m_axis.Labels;
 			AxisLabelDisplay display = labels.DisplayType;
-			if (display == AxisLabelDisplay.None)
+			if (display == AxisLabelDisplay.Invisible)
 				return curPosition;
 
 			if ((display & AxisLabelDisplay.NextToAxis) != 0)
@@ -675,7 +675,7 @@ namespace Renvaren.UICharts
 				top -= param;
 				bottom += param;
 
-				if (position == AxisLabelPosition.Ticks)
+				if (position == AxisLabelPosition.OnTickmarkCenter)
 					halfLabelPixelSize = param;
 				else if (position == AxisLabelPosition.BetweenTickmarks)
 					halfLabelPixelSize = (m_gridWidth - m_labelFontH) / 2 + param - m_labelFontH / 8;

@@ -299,7 +299,7 @@ namespace Renvaren.UICharts
 		/// <param name="bSrcUpdated">True, if the value was changed on the object, so it is only GUI update required. This flag is not used at the moment.</param>
 		protected override void OnDataSourceChanged(object value, int count, bool bSrcUpdated)
 		{
-			if (m_scaleType == ScaleType.Undefined)
+			if (m_scaleType == ScaleType.Auto)
 			{
 				m_actualScaleType = ScaleType.Numeric;
 			}

@@ -59,5 +59,9 @@ namespace Renvaren.UICharts
 		/// Any property changed on the chart.
 		/// </summary>
 		All = 0xFFFFFFFF,
+		/// <summary>
+		/// The flags that a chart's axis acts on.
+		/// </summary>
+		MaskForAction = ViewChange | GridSpaceChange | ScaleChange | MeasurementUnitChange | ScaleTypeChange | LayoutChange | SizeChange,
 	}
 }

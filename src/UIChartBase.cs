@@ -383,7 +383,7 @@ namespace Renvaren.UICharts
 			base.ScaleElement(factor, specified);
 			if (m_legend != null)
 			{
-				m_legend.ScaleElement(factor, factor);
+				m_legend.ScaleElement(factor, specified);
 			}
 		}
 

@@ -381,5 +381,35 @@ namespace Renvaren.UICharts
 
 	}
 
+	///<summary>
+	///UIPieChart shows each series as a slice of a pie, several rows as rings.
+	///</summary>
+	public class UIPieChart : UIChartBase
+	{
+		#region Fields
+		internal PieDirection m_direction;
+		internal double m_startingRadian;
+		internal NumericOptions m_numericOptions = new NumericOptions();
+		#endregion
 
+		#region Properties
+		/// <summary>Gets the direction the slices follow.</summary>
+		public PieDirection Direction
+		{
+			get { return m_direction; }
+		}
+
+		/// <summary>Gets the angle of the first slice, in radians.</summary>
+		public double StartingRadian
+		{
+			get { return m_startingRadian; }
+		}
+
+		/// <summary>Gets the options of the values.</summary>
+		public NumericOptions NumericOptions
+		{
+			get { return m_numericOptions; }
+		}
+		#endregion
+	}
 }

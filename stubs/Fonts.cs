@@ -1,0 +1,55 @@
+// Stand-in for the Renvaren.UIElements.Themes framework (not available here): the default fonts.
+
+using System.Drawing;
+
+namespace Renvaren.UIElements.Themes
+{
+	/// <summary>
+	/// A set of fonts; <see cref="Default"/> is the one of the default theme.
+	/// </summary>
+	public class Fonts
+	{
+		#region Fields
+
+		private static Fonts s_default;
+
+		private readonly Font m_control;
+
+		#endregion
+
+		#region Constructors
+
+		private Fonts(Font control)
+		{
+			m_control = control;
+		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>Gets the fonts of the default theme.</summary>
+		public static Fonts Default
+		{
+			get
+			{
+				if (s_default == null)
+				{
+					s_default = new Fonts(SystemFonts.DefaultFont);
+				}
+				return s_default;
+			}
+		}
+
+		/// <summary>Gets the font of controls.</summary>
+		public Font Control
+		{
+			get
+			{
+				return m_control;
+			}
+		}
+
+		#endregion
+	}
+}
