@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Xml.Serialization;
 
 namespace Renvaren.UICharts
 {
@@ -9,6 +11,12 @@ namespace Renvaren.UICharts
 	{
 		#region Fields
 		internal UIAxis m_axis;
+		private DateTimeMeasurementUnit m_measurementUnit = DateTimeMeasurementUnit.Undefined;
+		private DateTimeMeasurementUnit m_gridSpacing = DateTimeMeasurementUnit.Undefined;
+		private DayOfWeek m_startWeekDay = DayOfWeek.Monday;
+
+		private static readonly DateTimeMeasurementUnit[] m_units = { DateTimeMeasurementUnit.Year, DateTimeMeasurementUnit.Month,
+			DateTimeMeasurementUnit.Week, DateTimeMeasurementUnit.Day, DateTimeMeasurementUnit.Hour, DateTimeMeasurementUnit.Minute };
 		#endregion
 
 		#region Constructors
@@ -19,30 +27,101 @@ namespace Renvaren.UICharts
 		#endregion
 
 		#region Properties
-		/// <summary>Gets or sets the measurement unit.</summary>
+		/// <summary>
+		/// Gets or sets the measurement unit, the smallest distance of the values; setting it turns the automatic unit off.
+		/// </summary>
+		[XmlAttribute, DefaultValue(DateTimeMeasurementUnit.Undefined)]
 		public DateTimeMeasurementUnit MeasurementUnit
 		{
-			get { throw new NotImplementedException(); }
-			set { throw new NotImplementedException(); }
+			get { return m_measurementUnit; }
+			set
+			{
+				if (m_measurementUnit != value)
+				{
+					m_autoUnitMode = false;
+					m_measurementUnit = value;
+					OnPropertyChanged(PropertyChangedFlags.MeasurementUnitChange, "DateTimeOptions.MeasurementUnit");
+				}
+			}
 		}
 
-		/// <summary>Gets the spacing of grid lines.</summary>
+		/// <summary>
+		/// Gets or sets the spacing of grid lines; <see cref="DateTimeMeasurementUnit.Undefined"/> calculates it.
+		/// </summary>
+		[XmlAttribute, DefaultValue(DateTimeMeasurementUnit.Undefined)]
 		public DateTimeMeasurementUnit GridSpacing
 		{
-			get { throw new NotImplementedException(); }
+			get { return m_gridSpacing; }
+			set
+			{
+				if (m_gridSpacing != value)
+				{
+					m_gridSpacing = value;
+					OnPropertyChanged(PropertyChangedFlags.GridSpaceChange, "DateTimeOptions.GridSpacing");
+				}
+			}
 		}
 
-		/// <summary>Gets the first day of a week.</summary>
+		/// <summary>
+		/// Gets or sets the first day of a week, where weekly grids start.
+		/// </summary>
+		[XmlAttribute, DefaultValue(DayOfWeek.Monday)]
 		public DayOfWeek StartWeekDay
 		{
-			get { throw new NotImplementedException(); }
+			get { return m_startWeekDay; }
+			set
+			{
+				if (m_startWeekDay != value)
+				{
+					m_startWeekDay = value;
+					OnPropertyChanged(PropertyChangedFlags.GridSpaceChange, "DateTimeOptions.StartWeekDay");
+				}
+			}
 		}
 		#endregion
 
 		#region Methods
+		/// <summary>
+		/// Returns the measurement unit in seconds: the set one, or in the automatic mode the largest unit
+		/// of which at least 20 fit in the range (seconds for short ranges).
+		/// </summary>
+		/// <param name="range">The range in seconds.</param>
 		internal double CalculateMeasurementUnits(double range)
 		{
-			throw new NotImplementedException();
+			if (!m_autoUnitMode && m_measurementUnit != DateTimeMeasurementUnit.Undefined)
+				return (double)m_measurementUnit;
+			foreach (DateTimeMeasurementUnit unit in m_units)
+			{
+				if (range >= 20 * (double)unit)
+					return (double)unit;
+			}
+			return (double)DateTimeMeasurementUnit.Second;
+		}
+
+		/// <summary>
+		/// Raises PropertyChanged and passes the change to the axis.
+		/// </summary>
+		protected override void OnPropertyChanged(PropertyChangedFlags change, string propertyName)
+		{
+			base.OnPropertyChanged(change, propertyName);
+			if (m_axis != null)
+				m_axis.OnPropertyChanged(change, propertyName);
+		}
+
+		/// <summary>
+		/// Copies the settings of another DateTimeOptions instance.
+		/// </summary>
+		/// <param name="themeObject">The object to copy from.</param>
+		public override void Copy(object themeObject)
+		{
+			DateTimeOptions options = themeObject as DateTimeOptions;
+			if (options != null)
+			{
+				m_autoUnitMode = options.m_autoUnitMode;
+				m_measurementUnit = options.m_measurementUnit;
+				m_gridSpacing = options.m_gridSpacing;
+				m_startWeekDay = options.m_startWeekDay;
+			}
 		}
 		#endregion
 	}
