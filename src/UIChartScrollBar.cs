@@ -19,5 +19,16 @@ namespace Renvaren.UICharts
 			m_axis = axis;
 		}
 		#endregion
+
+		#region Properties
+		/// <summary>Gets the points visible on the axis: the page of the scroll bar.</summary>
+		public override int LargeChange
+		{
+			get
+			{
+				return Math.Max(1, m_axis.ActualRangeInPoints);
+			}
+		}
+		#endregion
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Renvaren.UIElements framework (not available here): the base of scroll bars. Here it only
-// stores its range and position; the scrolling issue completes it (painting, mouse handling, events).
+// Stand-in for the Renvaren.UIElements framework (not available here): the base of scroll bars. A bar with a
+// thumb sized to the page (LargeChange); dragging the thumb or clicking the track raises ScrollPositionChanged.
 
 using System;
 using System.Drawing;
@@ -15,7 +15,13 @@ namespace Renvaren.UIElements
 		/// <summary>The position is given as a percentage of the range.</summary>
 		Percentage,
 		/// <summary>A scroll operation ended.</summary>
-		EndScroll
+		EndScroll,
+		/// <summary>The thumb is being dragged.</summary>
+		ThumbTrack,
+		/// <summary>The track was clicked before the thumb: the position moved back by a page.</summary>
+		LargeDecrement,
+		/// <summary>The track was clicked after the thumb: the position moved on by a page.</summary>
+		LargeIncrement
 	}
 
 	/// <summary>
@@ -74,7 +80,8 @@ namespace Renvaren.UIElements
 	public delegate void UIScrollPositionChangedEventHandler(object sender, UIScrollPositionChangedEvent e);
 
 	/// <summary>
-	/// Base of scroll bars: a range, a position and the thickness of the bar.
+	/// Base of scroll bars: a range, a position and the thickness of the bar. It is horizontal when it is wider than high;
+	/// the position grows to the right, or downwards.
 	/// </summary>
 	public class UIBaseScroller : UIElement
 	{
@@ -86,6 +93,9 @@ namespace Renvaren.UIElements
 		private int m_minimum;
 		private int m_position;
 		private int m_scrollSize = Constants.DPIScaleX(16);
+		private int m_largeChange = 10;
+		private bool m_dragging;
+		private int m_dragOffset;
 
 		#endregion
 
@@ -109,6 +119,20 @@ namespace Renvaren.UIElements
 			}
 		}
 
+		/// <summary>Gets or sets the page: the step of a click on the track, and the part of the range the thumb stands for.</summary>
+		public virtual int LargeChange
+		{
+			get
+			{
+				return m_largeChange;
+			}
+			set
+			{
+				m_largeChange = Math.Max(1, value);
+				Invalidate();
+			}
+		}
+
 		/// <summary>Gets the thickness of the bar (the height of a horizontal one).</summary>
 		public int ScrollSize
 		{
@@ -121,6 +145,14 @@ namespace Renvaren.UIElements
 		#endregion
 
 		#region Methods
+
+		/// <summary>
+		/// The track has the background colour, the thumb the fore colour.
+		/// </summary>
+		internal override void SetDefaultAppearance(UIElementAppearance appearance, Themes.UIStyle style)
+		{
+			appearance.Set(SystemColors.ScrollBar, Color.Transparent, SystemColors.ControlDark);
+		}
 
 		/// <summary>
 		/// The scroller takes clicks and the capture.
@@ -156,6 +188,112 @@ namespace Renvaren.UIElements
 			m_maximum = Math.Max(min, max);
 			m_position = Math.Max(m_minimum, Math.Min(m_maximum, pos));
 			Invalidate();
+		}
+
+		/// <summary>Whether the bar is horizontal.</summary>
+		private bool IsHorizontal
+		{
+			get
+			{
+				return Width >= Height;
+			}
+		}
+
+		/// <summary>Gets the start and the length of the thumb along the bar.</summary>
+		private void GetThumb(out int start, out int length)
+		{
+			int size = IsHorizontal ? Width : Height;
+			int range = m_maximum - m_minimum;
+			if (range <= 0)
+			{
+				start = 0;
+				length = size;
+				return;
+			}
+			length = Math.Min(size, Math.Max(m_scrollSize, (int)((long)size * LargeChange / (range + LargeChange))));
+			start = (int)((long)(size - length) * (m_position - m_minimum) / range);
+		}
+
+		/// <summary>Moves to the position, kept within the range, and raises <see cref="ScrollPositionChanged"/> if it changed.</summary>
+		private void ScrollTo(int pos, ScrollType type)
+		{
+			pos = Math.Max(m_minimum, Math.Min(m_maximum, pos));
+			if (pos != m_position)
+			{
+				m_position = pos;
+				Invalidate();
+				OnScrollPositionChanged(new UIScrollPositionChangedEvent(type, pos));
+			}
+		}
+
+		/// <summary>
+		/// Paints the thumb over the track.
+		/// </summary>
+		protected override void OnPaint(UIPaintEventArgs e, Rectangle rect)
+		{
+			int start, length;
+			GetThumb(out start, out length);
+			Rectangle thumb = IsHorizontal ? new Rectangle(rect.X + start, rect.Y + 2, length, rect.Height - 4)
+				: new Rectangle(rect.X + 2, rect.Y + start, rect.Width - 4, length);
+			using (SolidBrush brush = new SolidBrush(m_baseAppearance.Fore))
+			{
+				e.Graphics.FillRectangle(brush, thumb);
+			}
+		}
+
+		/// <summary>
+		/// A left button down on the thumb starts dragging it; on the track it moves the position by a page towards the mouse.
+		/// </summary>
+		protected override void OnMouseDown(UIMouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			int start, length;
+			GetThumb(out start, out length);
+			int along = IsHorizontal ? e.Location.X : e.Location.Y;
+			if (along < start)
+			{
+				ScrollTo(m_position - LargeChange, ScrollType.LargeDecrement);
+			}
+			else if (along >= start + length)
+			{
+				ScrollTo(m_position + LargeChange, ScrollType.LargeIncrement);
+			}
+			else
+			{
+				m_dragging = true;
+				m_dragOffset = along - start;
+			}
+		}
+
+		/// <summary>
+		/// Moves the dragged thumb with the mouse.
+		/// </summary>
+		protected internal override void OnMouseMove(UIMouseEventArgs e)
+		{
+			if (!m_dragging)
+			{
+				return;
+			}
+			int start, length;
+			GetThumb(out start, out length);
+			int free = (IsHorizontal ? Width : Height) - length;
+			if (free > 0)
+			{
+				int along = (IsHorizontal ? e.Location.X : e.Location.Y) - m_dragOffset;
+				ScrollTo(m_minimum + (int)Math.Round((double)along * (m_maximum - m_minimum) / free), ScrollType.ThumbTrack);
+			}
+		}
+
+		/// <summary>
+		/// Ends the scroll operation: raises <see cref="ScrollPositionChanged"/> with <see cref="ScrollType.EndScroll"/>.
+		/// </summary>
+		protected internal override void OnMouseUp(UIMouseEventArgs e)
+		{
+			m_dragging = false;
+			OnScrollPositionChanged(new UIScrollPositionChangedEvent(ScrollType.EndScroll, m_position));
 		}
 
 		/// <summary>
