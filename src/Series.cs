@@ -361,16 +361,16 @@ namespace Renvaren.UICharts
 				ToDouble = DateToDouble;
 				GetText = DateToString;
 			}
-			else if (item is string || (item != null && !(item is IConvertible)) || (list != null && m_scaleType == ScaleType.String))
+			else if (list == null || item is string || (item != null && !(item is IConvertible)) || m_scaleType == ScaleType.String)
 			{
 				m_actualScaleType = ScaleType.String;
-				GetText = ItemToString;
+				if (list != null)
+					GetText = ItemToString;
 			}
 			else
 			{
 				m_actualScaleType = ScaleType.Numeric;
-				if (list != null)
-					ToDouble = ItemToDouble;
+				ToDouble = ItemToDouble;
 			}
 			m_GetValueLabel = GetText;
 			OnDataSourceChanged(value, count, false);
