@@ -290,7 +290,7 @@ namespace Renvaren.UICharts
 
 		protected internal override void OnSeriesColorChanged(SeriesColor colors)
 		{
-			Color color = colors.Color;
+			Color color = colors != null ? colors.Color : Color.Empty;
 
 			if ( color.A == 0 )
 				return;

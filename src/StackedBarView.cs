@@ -126,8 +126,13 @@ public class StackedBarView : ColumnView {
 
 		try {
 			for (int i = 0; i < XCount && x < Right; ++i) {
-				double sum = 0;
+				double sum = 0, scale = 1;
 				bool bSelected = idxSelection == i;
+				for (int j = 0; j < groupSize && m_series.m_viewType == ViewType.FullStackedBar; ++j)
+					sum += Math.Abs(m_seriesGroup[j].ToDouble(m_index));
+				if (sum > 0)
+					scale = 100 / sum;
+				sum = 0;
 				x = ArgumentByIndexToPixelX(m_index) - m_xBarShift;
 				m_y0 = maxY;
 
@@ -135,7 +140,7 @@ public class StackedBarView : ColumnView {
 				{
 					double d = m_seriesGroup[j].ToDouble(m_index);
 					sum += d < 0 ? -d : d;
-					int y = (int)m_Y.ToPixelPosition(sum);
+					int y = (int)m_Y.ToPixelPosition(sum * scale);
 					if (y < m_y0) {
 						m_barFunctions[j].Invoke(e, x, y, m_y0 - y, bSelected);
 						m_y0 = y;
