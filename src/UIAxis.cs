@@ -375,6 +375,7 @@ namespace Renvaren.UICharts
 						if (m_chart.Arguments.IsEmpty)
 							m_chart.Arguments.OnVisibleArgumentRangeChanged(editedRange);
 						m_chart.Table.OnVisibleArgumentRangeChanged(editedRange);
+						m_chart.OnVisibleArgumentRangeChanged();
 					}
 				}
 			}
@@ -2208,7 +2209,8 @@ namespace Renvaren.UICharts
 
 		protected virtual void OnTotalRangeChanged(ValueRange newDataRange)
 		{
-
+			if (IsArgumentAxis)
+				m_chart.OnArgumentRangeChanged();
 		}
 
 		private void RearrangeChart()
