@@ -316,6 +316,14 @@ namespace Renvaren.UICharts
 				case ViewType.StackedBar:
 				case ViewType.FullStackedBar:
 					return new StackedBarView(this);
+				case ViewType.Candlesticks:
+					return new CandlestickView(this, CandlestickType.Candlesticks);
+				case ViewType.FinancialBars:
+					return new CandlestickView(this, CandlestickType.OHLC_Bars);
+				case ViewType.FinancialLine:
+					return new CandlestickView(this, CandlestickType.Line);
+				case ViewType.HeikenAshi:
+					return new CandlestickView(this, CandlestickType.HeikenAshi);
 				default:
 					return new SeriesView(this);
 			}
@@ -430,7 +438,7 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>Gets the range of the values from first to last index, NaN skipped; ValueRange.NULL when there is none.</summary>
-		internal ValueRange GetRange(int first, int last)
+		internal virtual ValueRange GetRange(int first, int last)
 		{
 			double min = double.MaxValue, max = double.MinValue;
 			for (int i = Math.Max(first, 0); i <= last; i++)

@@ -12,8 +12,8 @@ namespace Renvaren.UICharts
 		#region Fields
 		internal Color m_color;
 		private Color m_selectedColor;
-		private Color m_borderColor;
-		private Color m_selectedBorderColor;
+		internal Color m_borderColor;
+		internal Color m_selectedBorderColor;
 		private int m_gradientDepth;
 		#endregion
 

@@ -144,8 +144,12 @@ namespace Renvaren.UICharts
 				series.GetVisibleIndices(argumentRange, out first, out last);
 				if (series.m_group == null)
 				{
-					for (int i = first; i >= 0 && i <= last; i++)
-						Include(series.ToDouble(i), ref min, ref max);
+					if (first >= 0)
+					{
+						ValueRange range = series.GetRange(first, last);
+						Include(range.m_min, ref min, ref max);
+						Include(range.m_max, ref min, ref max);
+					}
 				}
 				else if (first >= 0)
 				{
