@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Design;
 using System.Xml.Serialization;
+using Renvaren.Drawing;
 
 namespace Renvaren.UICharts
 {
@@ -387,28 +390,254 @@ namespace Renvaren.UICharts
 	public class UIPieChart : UIChartBase
 	{
 		#region Fields
-		internal PieDirection m_direction;
-		internal double m_startingRadian;
-		internal NumericOptions m_numericOptions = new NumericOptions();
+		private PieDirection m_direction = PieDirection.Clockwise;
+		private double m_startingAngle = 90;
+		private NumericOptions m_numericOptions = new NumericOptions();
+		private PieChartLabels m_labels;
+		private Color m_borderColor = Color.Empty;
+		private int m_selectionShift = 8;
+		internal PieItems m_items;		// items of the last painting
+		private Point m_center;			// center of the last painting, in the chart's coordinates
+		#endregion
+
+		#region Constructors
+		///<summary>
+		///Initializes a new instance of the UIPieChart class.
+		///</summary>
+		public UIPieChart()
+		{
+			m_labels = new PieChartLabels(m_dataTable);
+			m_labels.OnSeriesColorChanged(new SeriesColor(ActualDrawObjects.ForeBrush.Color));	// the table has no colour of its own
+			m_numericOptions.PropertyChanged += OnOptionsPropertyChanged;
+		}
+
+		/// <seealso cref="UIChartBase.Dispose(bool)"/>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && m_labels != null)
+			{
+				m_numericOptions.PropertyChanged -= OnOptionsPropertyChanged;
+				m_labels.Dispose();
+				m_labels = null;
+			}
+			base.Dispose(disposing);
+		}
 		#endregion
 
 		#region Properties
-		/// <summary>Gets the direction the slices follow.</summary>
+		/// <summary>Gets or sets the direction the slices follow.</summary>
+		[XmlAttribute, DefaultValue(PieDirection.Clockwise)]
 		public PieDirection Direction
 		{
 			get { return m_direction; }
+			set
+			{
+				if (m_direction != value)
+				{
+					m_direction = value;
+					SetPropertyChange(PropertyChangedFlags.ViewChange, "Direction");
+				}
+			}
 		}
 
-		/// <summary>Gets the angle of the first slice, in radians.</summary>
+		/// <summary>Gets or sets the angle where the first slice starts, in degrees counterclockwise from the 3 o'clock position.</summary>
+		[XmlAttribute, DefaultValue(90.0)]
+		public double StartingAngle
+		{
+			get { return m_startingAngle; }
+			set
+			{
+				if (m_startingAngle != value)
+				{
+					m_startingAngle = value;
+					SetPropertyChange(PropertyChangedFlags.ViewChange, "StartingAngle");
+				}
+			}
+		}
+
+		/// <summary>Gets the <see cref="StartingAngle"/> in radians.</summary>
 		public double StartingRadian
 		{
-			get { return m_startingRadian; }
+			get { return m_startingAngle * Math.PI / 180; }
 		}
 
-		/// <summary>Gets the options of the values.</summary>
+		/// <summary>Gets the options of the values; PercentFormat shows each value as its share of the circle.</summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public NumericOptions NumericOptions
 		{
 			get { return m_numericOptions; }
+		}
+
+		/// <summary>Gets the labels of the slices.</summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public PieChartLabels Labels
+		{
+			get { return m_labels; }
+		}
+
+		/// <summary>Gets or sets the colour of the slices' border; an empty colour draws no border.</summary>
+		[XmlAttribute]
+		public Color BorderColor
+		{
+			get { return m_borderColor; }
+			set
+			{
+				if (m_borderColor != value)
+				{
+					m_borderColor = value;
+					SetPropertyChange(PropertyChangedFlags.ViewChange, "BorderColor");
+				}
+			}
+		}
+
+		/// <summary>Gets or sets how far a selected slice is shifted out of the pie, in pixels.</summary>
+		[XmlAttribute, DefaultValue(8)]
+		public int SelectionShift
+		{
+			get { return m_selectionShift; }
+			set
+			{
+				if (m_selectionShift != value)
+				{
+					m_selectionShift = value;
+					SetPropertyChange(PropertyChangedFlags.ViewChange, "SelectionShift");
+				}
+			}
+		}
+		#endregion
+
+		#region Painting
+		/// <summary>Paints the title, the pie with its labels and the legend.</summary>
+		protected override void OnPaint(UIPaintEventArgs e, Rectangle rect)
+		{
+			Graphics g = e.Graphics;
+			Rectangle area = m_padding.ToRectangle(rect);
+			Offsets vertical = Offsets.Empty, horizontal = Offsets.Empty;
+			string text = Text;
+
+			if (!string.IsNullOrEmpty(text))
+			{
+				GraphicsEx.DrawAlignedString(g, text, Font, ActualDrawObjects.ForeBrush, ActualDrawObjects.ShadowForeBrush, m_titlePadding.ToRectangle(area), TextAlignment, DrawStringOptions.EllipsisEnd);
+				if (TextAlignment >= Alignment.BottomLeft)
+					vertical.Near += FontHeight + m_titlePadding.Vertical;
+				else
+					vertical.Farther += FontHeight + m_titlePadding.Vertical;
+			}
+			AddLegendOffset(ref vertical, ref horizontal);
+			m_chartArea = new Rectangle(area.X + horizontal.Near, area.Y + vertical.Farther, area.Width - horizontal.Total, area.Height - vertical.Total);
+
+			m_items = null;
+			if (m_dataTable.Rows > 0 && m_chartArea.Width > 0 && m_chartArea.Height > 0)
+			{
+				PieItems items = new PieItems(this, m_dataTable, -1);
+				PointDisplayType labelDisplay = m_labels.DisplayType;
+				int R = Math.Min(m_chartArea.Width, m_chartArea.Height) / 2 - m_selectionShift;
+				Point center = new Point(m_chartArea.Width / 2, m_chartArea.Height / 2);
+				PieDrawLabels drawLabels = null;
+
+				if (labelDisplay != PointDisplayType.Invisible)
+				{
+					drawLabels = new PieDrawLabels(this, m_labels, R);
+					R = drawLabels.SetLabels(g, m_chartArea, items, center.X, center.Y, R, m_selectionShift);
+				}
+				center.Offset(m_chartArea.Location);
+				if (R > 0)
+				{
+					using (Pen borderPen = m_borderColor.A > 0 ? new Pen(m_borderColor) : null)
+						items.Draw(e, m_dataTable, center, borderPen, R, 0, m_selectionShift, drawLabels, labelDisplay);
+					m_items = items;
+					m_center = new Point(center.X - rect.X, center.Y - rect.Y);
+				}
+			}
+
+			if (m_legend != null && m_legend.Visible)
+				m_legend.DrawElement(e, m_legend.CalculatePosition(m_legend.Align == LegendAlign.OverTheChartArea ? m_chartArea : area));
+
+			m_chartArea.Offset(-rect.X, -rect.Y);
+		}
+		#endregion
+
+		#region Mouse
+		/// <summary>Returns the row of the slice under the point (-1 if none) and its series.</summary>
+		protected override int HitTest(Point p, out Series selectedSeries)
+		{
+			if (m_items == null)
+				return base.HitTest(p, out selectedSeries);
+			return m_items.HitTest(this, p, out selectedSeries, m_center);
+		}
+
+		/// <summary>Selects the slice under the mouse: its series gets the slice's row, the other series none.</summary>
+		protected internal override void OnClick(UIMouseEventArgs e)
+		{
+			Series selected;
+			int row = HitTest(e.ContentLocation, out selected);
+
+			foreach (Series series in m_series)
+				series.SelectedIndex = series == selected ? row : -1;
+			base.OnClick(e);
+		}
+		#endregion
+
+		#region Legend
+		/// <summary>Returns one legend item for each series that is a slice.</summary>
+		public override List<LegendItem> GetLegentItems()
+		{
+			List<LegendItem> items = new List<LegendItem>();
+
+			foreach (Series series in m_series)
+			{
+				if (series.DisplayType == DisplayType.PrimaryData && series.ShowInLegend && !string.IsNullOrEmpty(series.LegendText))
+					items.Add(new LegendItem(series, series.LegendText, series.Color));
+			}
+			return items.Count > 0 ? items : null;
+		}
+		#endregion
+
+		#region Notification
+		/// <summary>Registers the chart for the changes of an added series.</summary>
+		protected internal override void OnSeriesAdded(Series series)
+		{
+			base.OnSeriesAdded(series);
+			series.PropertyChanged += OnSeriesPropertyChanged;
+			series.DataSourceChanged += OnDataSourceChanged;
+			OnPropertyChanged(PropertyChangedFlags.LegendChange, "SeriesAdded");
+		}
+
+		/// <summary>Unregisters the chart from the changes of a removed series.</summary>
+		protected internal override void OnSeriesRemoved(Series series)
+		{
+			base.OnSeriesRemoved(series);
+			series.PropertyChanged -= OnSeriesPropertyChanged;
+			series.DataSourceChanged -= OnDataSourceChanged;
+			OnPropertyChanged(PropertyChangedFlags.LegendChange, "SeriesRemoved");
+		}
+
+		/// <summary>Repaints the chart, and sizes the legend anew when it changed.</summary>
+		protected override void OnPropertyChanged(PropertyChangedFlags change, string propertyName)
+		{
+			base.OnPropertyChanged(change, propertyName);
+			if ((change & PropertyChangedFlags.LegendChange) == PropertyChangedFlags.LegendChange && m_legend != null)
+				m_legend.SetAutoSizeInvalid();
+			Invalidate();
+		}
+
+		/// <summary>Repaints the chart when a series or the labels change.</summary>
+		protected override void OnSeriesPropertyChanged(object obj, ChartPropertyChangedEventArgs e)
+		{
+			if ((e.Flags & PropertyChangedFlags.LegendChange) == PropertyChangedFlags.LegendChange && m_legend != null)
+				m_legend.SetAutoSizeInvalid();
+			Invalidate();
+		}
+
+		/// <summary>Repaints the chart when the data of a series change.</summary>
+		protected override void OnDataSourceChanged(object obj, ChartDataChangedEventArgs e)
+		{
+			Invalidate();
+		}
+
+		private void OnOptionsPropertyChanged(object sender, ChartPropertyChangedEventArgs e)
+		{
+			OnPropertyChanged(e.Flags, e.PropertyName);
 		}
 		#endregion
 	}
