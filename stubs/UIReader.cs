@@ -48,7 +48,7 @@ namespace Renvaren.UIElements
 		/// </summary>
 		/// <remarks>
 		/// A property whose value is an <see cref="IUISerializable"/> object is filled in place through its ReadXml.
-		/// Unknown names, [XmlIgnore] and Hidden properties are passed over.
+		/// Unknown names, [XmlIgnore] and Hidden properties (but for IUISerializable values) are passed over.
 		/// </remarks>
 		/// <param name="obj">The object whose properties are set.</param>
 		/// <param name="reserved">Every caller passes null; the value is not used.</param>

@@ -77,7 +77,7 @@ namespace Renvaren.UIElements
 		/// </summary>
 		/// <remarks>
 		/// Written are the public read-write properties, and the read-only ones whose value is an <see cref="IUISerializable"/>
-		/// (through its own WriteXml). Left out are [XmlIgnore] and Hidden properties, values equal to their [DefaultValue],
+		/// (through its own WriteXml, even where Hidden). Left out are [XmlIgnore] and other Hidden properties, values equal to their [DefaultValue],
 		/// those whose ShouldSerializeX() returns false, and values that have no invariant text form.
 		/// </remarks>
 		/// <param name="name">The name of the element.</param>
@@ -216,7 +216,8 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// Tells whether a property is never written or read: [XmlIgnore], or Hidden to designer serialization.
+		/// Tells whether a property is never written or read: [XmlIgnore], or Hidden to designer serialization
+		/// unless its value serializes itself (an <see cref="IUISerializable"/> such as a level collection).
 		/// </summary>
 		internal static bool IsSkipped(PropertyInfo property)
 		{
@@ -225,7 +226,7 @@ namespace Renvaren.UIElements
 				return true;
 			}
 			DesignerSerializationVisibilityAttribute visibility = (DesignerSerializationVisibilityAttribute)Attribute.GetCustomAttribute(property, typeof(DesignerSerializationVisibilityAttribute), true);
-			return visibility != null && visibility.Visibility == DesignerSerializationVisibility.Hidden;
+			return visibility != null && visibility.Visibility == DesignerSerializationVisibility.Hidden && !typeof(IUISerializable).IsAssignableFrom(property.PropertyType);
 		}
 
 		private static bool IsXmlAttribute(PropertyInfo property)

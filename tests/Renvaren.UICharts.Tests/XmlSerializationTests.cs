@@ -25,12 +25,9 @@ namespace Renvaren.UICharts.Tests
 			axis.Levels.Add(3.5);
 			axis.Levels.Add(new Level(7, Color.Red) { Style = DashStyle.Dash });
 
-			// UIAxis.Levels is Hidden to serialization: the levels are saved beside the axis
 			string axisXml = Write(w => axis.WriteXml(w, "AxisY"));
-			string levelsXml = Write(w => axis.Levels.WriteXml(w, "Levels"));
 			UIAxis copy = new UIChart().AxisY;
 			Read(axisXml, copy.ReadXml);
-			Read(levelsXml, copy.Levels.ReadXml);
 
 			Assert.Equal(2, copy.NumericOptions.Precision);
 			Assert.True(copy.NumericOptions.PercentFormat);
