@@ -311,8 +311,14 @@ namespace Renvaren.UICharts
 		{
 			switch (m_viewType)
 			{
+				case ViewType.Line:
+					return new LineView(this);
+				case ViewType.StepLine:
+					return new StepLineView(this);
 				case ViewType.Column:
 					return new ColumnView(this);
+				case ViewType.TrendBar:
+					return new TrendBarView(this);
 				case ViewType.StackedBar:
 				case ViewType.FullStackedBar:
 					return new StackedBarView(this);

@@ -27,7 +27,7 @@ namespace Renvaren.UICharts
 		public SeriesColor(Color color, int gradientDepth)
 		{
 			m_color = color;
-			m_selectedColor = Color.FromArgb(color.A, color.R * 2 / 3, color.G * 2 / 3, color.B * 2 / 3);
+			m_selectedColor = Helper.FromTextAlpha(33, color);
 			m_gradientDepth = gradientDepth;
 		}
 

@@ -207,6 +207,7 @@ namespace Renvaren.UICharts
 				e.m_axisY = series.IsSecondary ? chart.AxisSecondaryY : chart.AxisY;
 				if (series.Labels.DisplayType != PointDisplayType.Invisible)
 					series.View.OnPaintPointLabels(e, chartArea, series.m_labels);
+				series.Markers.OnPaint(e, series.View);
 			}
 			e.m_axisY = chart.AxisY;
 		}
