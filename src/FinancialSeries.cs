@@ -99,11 +99,14 @@ namespace Renvaren.UICharts
 			return GetValue(index, m_valueType);
 		}
 
-		/// <summary>Gets the range of the chosen values of the points from first to last, of both values for HighLow and CloseOpen.</summary>
-		internal override ValueRange GetRange(int first, int last)
+		/// <summary>Widens min and max to the chosen values of the points from first to last, to both values for HighLow and CloseOpen.</summary>
+		internal override void IncludeRange(int first, int last, ref double min, ref double max)
 		{
 			if (m_close == null)
-				return base.GetRange(first, last);
+			{
+				base.IncludeRange(first, last, ref min, ref max);
+				return;
+			}
 			FinancialValueType low = m_valueType, high = m_valueType;
 			if (m_valueType == FinancialValueType.HighLow)
 			{
@@ -115,16 +118,11 @@ namespace Renvaren.UICharts
 				low = FinancialValueType.Close;
 				high = FinancialValueType.Open;
 			}
-			double min = double.MaxValue, max = double.MinValue;
 			for (int i = Math.Max(first, 0); i <= last; i++)
 			{
-				double a = GetValue(i, low), b = GetValue(i, high);
-				if (Math.Min(a, b) < min)
-					min = Math.Min(a, b);
-				if (Math.Max(a, b) > max)
-					max = Math.Max(a, b);
+				TableSeries.Include(GetValue(i, low), ref min, ref max);
+				TableSeries.Include(GetValue(i, high), ref min, ref max);
 			}
-			return min <= max ? new ValueRange(min, max) : ValueRange.NULL;
 		}
 
 		/// <summary>Keeps the data; other data than the values of SetDataSource(open, high, low, close) drop those values.</summary>

@@ -244,7 +244,12 @@ namespace Renvaren.UICharts
 		/// <summary>Gets the range of all values, NaN skipped.</summary>
 		public ValueRange TotalRange
 		{
-			get { return GetRange(0, m_count - 1); }
+			get
+			{
+				double min = double.MaxValue, max = double.MinValue;
+				IncludeRange(0, m_count - 1, ref min, ref max);
+				return min <= max ? new ValueRange(min, max) : ValueRange.NULL;
+			}
 		}
 
 		/// <summary>Gets or sets the format of the values in point labels.</summary>
@@ -443,19 +448,11 @@ namespace Renvaren.UICharts
 			return low;
 		}
 
-		/// <summary>Gets the range of the values from first to last index, NaN skipped; ValueRange.NULL when there is none.</summary>
-		internal virtual ValueRange GetRange(int first, int last)
+		/// <summary>Widens min and max to the values from first to last index, NaN skipped.</summary>
+		internal virtual void IncludeRange(int first, int last, ref double min, ref double max)
 		{
-			double min = double.MaxValue, max = double.MinValue;
 			for (int i = Math.Max(first, 0); i <= last; i++)
-			{
-				double value = ToDouble(i);
-				if (value < min)
-					min = value;
-				if (value > max)
-					max = value;
-			}
-			return min <= max ? new ValueRange(min, max) : ValueRange.NULL;
+				TableSeries.Include(ToDouble(i), ref min, ref max);
 		}
 
 		private double IndexToValue(int index)

@@ -120,7 +120,7 @@ namespace Renvaren.UICharts
 				series.OnVisibleArgumentRangeChanged(range);
 		}
 
-		private static void Include(double value, ref double min, ref double max)
+		internal static void Include(double value, ref double min, ref double max)
 		{
 			if (value < min)
 				min = value;
@@ -145,11 +145,7 @@ namespace Renvaren.UICharts
 				if (series.m_group == null)
 				{
 					if (first >= 0)
-					{
-						ValueRange range = series.GetRange(first, last);
-						Include(range.m_min, ref min, ref max);
-						Include(range.m_max, ref min, ref max);
-					}
+						series.IncludeRange(first, last, ref min, ref max);
 				}
 				else if (first >= 0)
 				{
