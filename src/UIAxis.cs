@@ -1677,7 +1677,7 @@ namespace Renvaren.UICharts
 					if (m_visibleRange.m_min < m_totalRange.m_min || 
 						m_visibleRange.m_min > m_totalRange.m_max)
 							m_visibleRange.m_min = m_totalRange.m_min;
-					m_visibleRange.m_min = m_visibleRange.m_max;
+					m_visibleRange.m_max = m_visibleRange.m_min;
 					OnTotalRangeChanged(m_totalRange);
 					InvalidateChart();
 				}

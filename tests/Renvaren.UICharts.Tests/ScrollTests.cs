@@ -84,6 +84,20 @@ namespace Renvaren.UICharts.Tests
 		}
 
 		[Fact]
+		public void MoreDataKeepTheScrollPosition()
+		{
+			TestHost host;
+			UIChart chart = NewChart(out host);
+			chart.ScrollToArgument(10);
+			host.Paint();
+			ValueRange before = chart.VisibleArguments;
+			((NumericSeries)chart.Series[0]).Values = new double[200];
+			host.Paint();
+			Assert.Equal(199, chart.ArgumentRange.m_max);
+			Assert.Equal(before.m_min, chart.VisibleArguments.m_min);
+		}
+
+		[Fact]
 		public void ZoomChangesTheVisibleRange()
 		{
 			TestHost host;
