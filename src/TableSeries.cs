@@ -120,7 +120,7 @@ namespace Renvaren.UICharts
 				series.OnVisibleArgumentRangeChanged(range);
 		}
 
-		private static void Include(double value, ref double min, ref double max)
+		internal static void Include(double value, ref double min, ref double max)
 		{
 			if (value < min)
 				min = value;
@@ -144,8 +144,8 @@ namespace Renvaren.UICharts
 				series.GetVisibleIndices(argumentRange, out first, out last);
 				if (series.m_group == null)
 				{
-					for (int i = first; i >= 0 && i <= last; i++)
-						Include(series.ToDouble(i), ref min, ref max);
+					if (first >= 0)
+						series.IncludeRange(first, last, ref min, ref max);
 				}
 				else if (first >= 0)
 				{
