@@ -1,6 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
+using Xunit;
+
+// WinForms under Mono is not thread-safe: the tests create their controls one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Renvaren.UICharts.Tests
 {
