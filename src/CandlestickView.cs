@@ -209,14 +209,14 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		// the line joins the points; the step line goes from the open to the close of a point, then across to the next point
+		// the line joins the closes of the points; the step line goes from the open to the close of a point, then across to the next point
 		// and up or down to its open; points more than one in a pixel column show their span
 		private void DrawLines(Graphics g, FinancialSeries series, Point[] points)
 		{
 			int[] dataRanges = DataRanges;
+			int first = YFirstSeriesIndex;
 			if (dataRanges == null && m_type == CandlestickType.StepLine)
 			{
-				int first = YFirstSeriesIndex;
 				Point[] steps = new Point[3 * points.Length - 1];
 				for (int i = 0, k = 0; i < points.Length; i++)
 				{
@@ -230,6 +230,15 @@ namespace Renvaren.UICharts
 					steps[k++] = new Point(x, m_Y.ToPixelPosition(series.GetValue(first + i, FinancialValueType.Close)));
 				}
 				points = steps;
+			}
+			else if (dataRanges == null)
+			{
+				Point[] closes = new Point[points.Length];
+				for (int i = 0; i < points.Length; i++)
+				{
+					closes[i] = new Point(points[i].X, m_Y.ToPixelPosition(series.GetValue(first + i, FinancialValueType.Close)));
+				}
+				points = closes;
 			}
 			for (int i = 0; dataRanges != null && i < points.Length; i++)
 			{

@@ -156,7 +156,7 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		/// <summary>Gets the index of the first visible value, -1 when none is visible.</summary>
+		/// <summary>Gets the index of the first visible value, above the last one when none is visible.</summary>
 		public int FirstVisibleIndex
 		{
 			get
@@ -167,7 +167,7 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		/// <summary>Gets the index of the last visible value, -1 when none is visible.</summary>
+		/// <summary>Gets the index of the last visible value, below the first one when none is visible.</summary>
 		public int LastVisibleIndex
 		{
 			get
@@ -185,7 +185,7 @@ namespace Renvaren.UICharts
 			{
 				int first, last;
 				GetVisibleIndices(VisibleArguments, out first, out last);
-				return first < 0 ? 0 : last - first + 1;
+				return last - first + 1;
 			}
 		}
 
@@ -421,15 +421,13 @@ namespace Renvaren.UICharts
 			m_visibleArguments = range;
 		}
 
-		/// <summary>Gets the indexes of the values whose arguments lie in the range, -1 and -1 when none does.</summary>
+		/// <summary>Gets the indexes of the values whose arguments lie in the range, first above last when none does.</summary>
 		internal void GetVisibleIndices(ValueRange range, out int first, out int last)
 		{
 			Series arguments = m_arguments != null ? m_arguments : this;
 			int count = Math.Min(m_count, arguments.m_count);
 			first = arguments.Search(count, range.m_min, false);
 			last = arguments.Search(count, range.m_max, true) - 1;
-			if (first > last)
-				first = last = -1;
 		}
 
 		// index of the first value above the given one (or equal to it when !bAbove); the values ascend

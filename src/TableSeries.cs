@@ -144,10 +144,9 @@ namespace Renvaren.UICharts
 				series.GetVisibleIndices(argumentRange, out first, out last);
 				if (series.m_group == null)
 				{
-					if (first >= 0)
-						series.IncludeRange(first, last, ref min, ref max);
+					series.IncludeRange(first, last, ref min, ref max);
 				}
-				else if (first >= 0)
+				else if (first <= last)
 				{
 					Include(0, ref min, ref max);
 					if (series.m_viewType == ViewType.FullStackedBar)

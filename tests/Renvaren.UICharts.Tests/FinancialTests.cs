@@ -54,6 +54,26 @@ namespace Renvaren.UICharts.Tests
 		}
 
 		[Fact]
+		public void FinancialLineJoinsTheCloses()
+		{
+			UIChart chart = new UIChart();
+			FinancialSeries series = NewSeries();
+			series.ViewType = ViewType.FinancialLine;
+			chart.Series.Add(series);
+			using (TestHost host = new TestHost(chart))
+			{
+				Bitmap bitmap = host.Paint();
+				CandlestickView view = (CandlestickView)series.View;
+				for (int i = 0; i < 4; i++)
+				{
+					int x = view.Points[i].X, yClose = view.Y.ToPixelPosition(Close[i]), yMiddle = view.Y.ToPixelPosition((High[i] + Low[i]) / 2);
+					Assert.Equal(Color.ForestGreen.ToArgb(), bitmap.GetPixel(x, yClose).ToArgb());
+					Assert.NotEqual(Color.ForestGreen.ToArgb(), bitmap.GetPixel(x, yMiddle).ToArgb());
+				}
+			}
+		}
+
+		[Fact]
 		public void HeikenAshiValuesAverageTheirInputs()
 		{
 			double[][] ha = CandlestickView.GetValues(NewSeries(), 0, 3, true);

@@ -94,6 +94,27 @@ namespace Renvaren.UICharts.Tests
 		}
 
 		[Fact]
+		public void ASeriesWithNoVisibleValueLeavesTheOthersPainted()
+		{
+			UIChart chart = new UIChart();
+			double[] values = new double[700];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = i % 10;
+			Add(chart, Color.Red, ViewType.Line, DisplayType.PrimaryData, values);
+			Add(chart, Color.Blue, ViewType.Line, DisplayType.PrimaryData, new double[500]);
+			chart.AxisX.ZoomFactor = 1;
+			TestHost host = new TestHost(chart);
+			host.Paint();
+			chart.ScrollToArgument(600);
+			Bitmap bitmap = host.Paint();
+
+			Rectangle area = chart.ChartArea;
+			Assert.True(chart.VisibleArguments.m_min > 500);
+			Assert.True(Has(bitmap, Color.Red, area.Left, area.Top, area.Right, area.Bottom));
+			Assert.False(Has(bitmap, Color.Blue, area.Left, area.Top, area.Right, area.Bottom));
+		}
+
+		[Fact]
 		public void ClickSelectsThePointUnderItAndAClickOutsideClearsIt()
 		{
 			UIChart chart = new UIChart();
