@@ -95,19 +95,15 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		/// <summary>Gets or sets the position of the lines, in the chart's coordinates.</summary>
+		/// <summary>Gets the position of the lines in the chart's coordinates, or sets it from a point in the host's coordinates.</summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Point Position
 		{
 			get { return m_position; }
 			set
 			{
-				m_position = value;
-				// the lines follow the position, not the values set to the axes
-				m_chart.AxisX.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
-				m_chart.AxisY.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
-				m_chart.AxisSecondaryY.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
-				Invalidate();
+				Point offset = m_chart.HostOffset;
+				SetPosition(new Point(value.X - offset.X, value.Y - offset.Y));
 			}
 		}
 
@@ -208,7 +204,17 @@ namespace Renvaren.UICharts
 		internal void OnMouseChanged(Point position, bool bMouseUp)
 		{
 			m_mouseDown = !bMouseUp;
-			Position = position;
+			SetPosition(position);
+		}
+
+		// the position in the chart's coordinates; the lines follow it, not the values set to the axes
+		private void SetPosition(Point position)
+		{
+			m_position = position;
+			m_chart.AxisX.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
+			m_chart.AxisY.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
+			m_chart.AxisSecondaryY.m_defaultFlags &= ~AxisInternalFlags.PreferCrossVal;
+			Invalidate();
 		}
 		#endregion
 	}

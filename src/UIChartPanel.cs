@@ -146,6 +146,7 @@ namespace Renvaren.UICharts
 				if (chart.Arguments.IsEmpty)
 					chart.Arguments.OnVisibleArgumentRangeChanged(range);
 				chart.Table.OnVisibleArgumentRangeChanged(range);
+				chart.OnVisibleArgumentRangeChanged();
 			}
 			Invalidate();
 		}

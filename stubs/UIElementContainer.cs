@@ -1,10 +1,10 @@
 // Stand-in for the Renvaren.UIElements framework (not available here): the mouse state of the host that
-// holds an element tree (captured element and mouse target).
+// holds an element tree (captured element and the element that holds the mouse while a button is down).
 
 namespace Renvaren.UIElements
 {
 	/// <summary>
-	/// Mouse state of a <see cref="UIElementHost"/>: the element that has the capture and the one the mouse was last sent to.
+	/// Mouse state of a <see cref="UIElementHost"/>: the element that has the capture and the one the button went down on.
 	/// An element that is in no host gets a detached container.
 	/// </summary>
 	public class UIElementContainer
@@ -28,7 +28,7 @@ namespace Renvaren.UIElements
 
 		#region Properties
 
-		/// <summary>Gets the element that gets the mouse events: the captured one, else the one the mouse was last sent to.</summary>
+		/// <summary>Gets the element that holds the mouse while a button is down: the captured one, else the pressed one; null once the button is up.</summary>
 		public UIElement MouseTarget
 		{
 			get

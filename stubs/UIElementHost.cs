@@ -187,7 +187,6 @@ namespace Renvaren.UIElements
 			}
 
 			UIElement target = m_container.m_captured ?? HitTest(e.Location);
-			m_container.m_mouseTarget = target;
 			if (target == null)
 			{
 				return;
@@ -216,6 +215,7 @@ namespace Renvaren.UIElements
 				m_clickCanceled |= args.ClickCanceled;
 			}
 			m_container.ReleaseCapture(null);
+			m_container.m_mouseTarget = null;
 
 			if (wasDown && target != null && target == m_mouseDownElement && !m_moved && !m_clickCanceled && target.IsEnabledVisible)
 			{

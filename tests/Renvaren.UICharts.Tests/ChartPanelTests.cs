@@ -103,6 +103,48 @@ namespace Renvaren.UICharts.Tests
 			}
 		}
 
+		[Fact]
+		public void EveryChartOfThePanelRaisesVisibleArgumentRangeChanged()
+		{
+			UIChart top, bottom;
+			UIChartPanel panel = NewPanel(out top, out bottom);
+			top.AxisX.ZoomFactor = 1;
+			int raisedTop = 0, raisedBottom = 0;
+			top.VisibleArgumentRangeChanged += (s, e) => raisedTop++;
+			bottom.VisibleArgumentRangeChanged += (s, e) => raisedBottom++;
+			using (TestHost host = new TestHost(panel, 400, 400))
+			{
+				host.Paint().Dispose();
+				raisedTop = raisedBottom = 0;
+				top.ScrollToArgument(30);
+				host.Paint().Dispose();
+				Assert.Equal(1, raisedTop);
+				Assert.Equal(1, raisedBottom);
+			}
+		}
+
+		[Fact]
+		public void CrossLinesOfALowerChartStandAtTheClick()
+		{
+			UIChart top, bottom;
+			UIChartPanel panel = NewPanel(out top, out bottom);
+			bottom.CrossLines.DisplayType = CrossLinesDisplayType.Visible;
+			bottom.CrossLines.Color = Color.Lime;
+			using (TestHost host = new TestHost(panel, 400, 400))
+			{
+				host.Paint().Dispose();
+				Rectangle area = bottom.ChartArea;
+				area.Offset(bottom.Bounds.Location);
+				int x = area.X + area.Width / 2, y = area.Y + area.Height / 3;
+				host.Click(x, y);
+				using (Bitmap bitmap = host.Paint())
+				{
+					Assert.Equal(new Point(x - bottom.Bounds.X, y - bottom.Bounds.Y), bottom.CrossLines.Position);
+					Assert.Equal(Color.Lime.ToArgb(), bitmap.GetPixel(area.X + 5, y).ToArgb());
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData(0)]
 		[InlineData(1)]

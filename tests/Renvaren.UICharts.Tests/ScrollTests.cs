@@ -56,13 +56,27 @@ namespace Renvaren.UICharts.Tests
 			// the thumb starts at the left end: drag it past the right end
 			host.Drag(bar.X + 3, y, bar.Right + 50, y);
 			host.Paint();
-			Assert.InRange(chart.VisibleArguments.m_max, chart.ArgumentRange.m_max, chart.ArgumentRange.m_max + 1);
+			Assert.Equal(chart.ArgumentRange.m_max, chart.VisibleArguments.m_max);
 			double end = chart.VisibleArguments.m_min;
 
 			// a click on the track before the thumb goes back by a page
 			host.Click(bar.X + 3, y);
 			host.Paint();
 			Assert.InRange(end - chart.VisibleArguments.m_min, page - 2, page + 1);
+		}
+
+		[Fact]
+		public void AfterATrackClickAutoScrollFollowsAppendedData()
+		{
+			TestHost host;
+			UIChart chart = NewChart(out host);
+			Rectangle bar = chart.AxisX.Scroller.Bounds;
+			host.Click(bar.Right - 3, bar.Y + bar.Height / 2);
+			host.Paint();
+			chart.AutoScroll = true;
+			((NumericSeries)chart.Series[0]).Values = new double[150];
+			host.Paint();
+			Assert.Equal(149, chart.VisibleArguments.m_max);
 		}
 
 		[Fact]
