@@ -50,17 +50,17 @@ namespace Renvaren.UICharts
 			get { return m_columns.MaxDataIndex; }
 		}
 
-		/// <summary>Gets whether a series of the table is selected.</summary>
+		/// <summary>Gets whether a series of the table, a value of a series or a row of the table is selected.</summary>
 		public bool HasSelectedSeries
 		{
 			get
 			{
 				foreach (Series series in m_columns)
 				{
-					if (series.IsSelected)
+					if (series.IsSelected || series.m_selectedIndex >= 0)
 						return true;
 				}
-				return false;
+				return m_selectedIndex >= 0;
 			}
 		}
 		#endregion

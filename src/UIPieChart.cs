@@ -440,13 +440,16 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		/// <summary>Gets or sets the angle where the first slice starts, in degrees counterclockwise from the 3 o'clock position.</summary>
+		/// <summary>Gets or sets the angle where the first slice starts, in degrees counterclockwise from the 3 o'clock position, kept within one turn.</summary>
 		[XmlAttribute, DefaultValue(90.0)]
 		public double StartingAngle
 		{
 			get { return m_startingAngle; }
 			set
 			{
+				value %= 360;
+				if (value < 0)
+					value += 360;
 				if (m_startingAngle != value)
 				{
 					m_startingAngle = value;

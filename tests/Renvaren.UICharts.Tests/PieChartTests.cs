@@ -71,6 +71,60 @@ namespace Renvaren.UICharts.Tests
 			}
 		}
 
+		// North 10, East 20, South 30, West 40 clockwise: West is over a quarter of the pie
+		static UIPieChart Compass()
+		{
+			UIPieChart chart = Pie(new double[] { 10 }, new double[] { 20 }, new double[] { 30 });
+			chart.Series.Add(new NumericSeries(Color.Gold, "West", new double[] { 40 }));
+			return chart;
+		}
+
+		static void ClickAt(TestHost host, double angle, int r)
+		{
+			angle *= Math.PI / 180;
+			host.Click(200 + (int)(r * Math.Cos(angle)), 150 - (int)(r * Math.Sin(angle)));
+		}
+
+		[Fact]
+		public void AClickedSliceShiftsEvenTheLargestAndLeavesBackgroundBehind()
+		{
+			UIPieChart chart = Compass();
+			using (TestHost host = new TestHost(chart))
+			{
+				host.Paint().Dispose();
+				// West spans 216 to 360 degrees clockwise from 12 o'clock: its middle is at 162 degrees
+				ClickAt(host, 162, 100);
+				Assert.Equal(0, chart.Series[3].SelectedIndex);
+				using (Bitmap bmp = host.Paint())
+					Assert.Equal(chart.Series[3].SelectedColor.ToArgb(), At(bmp, 162, 140).ToArgb());
+
+				// East spans 36 to 108 degrees: its middle is at 18 degrees
+				ClickAt(host, 18, 100);
+				Assert.Equal(0, chart.Series[1].SelectedIndex);
+				using (Bitmap bmp = host.Paint())
+					Assert.Equal(bmp.GetPixel(10, 150).ToArgb(), At(bmp, 18, 4).ToArgb());
+			}
+		}
+
+		[Theory]
+		[InlineData(450)]
+		[InlineData(-90)]
+		public void AStartingAngleOutOfOneTurnIsKeptWithinIt(double startingAngle)
+		{
+			UIPieChart chart = Compass();
+			chart.StartingAngle = startingAngle;
+			using (TestHost host = new TestHost(chart))
+			{
+				host.Paint().Dispose();
+				// North's middle is 18 degrees clockwise from the start, West's 288
+				double start = chart.StartingAngle;
+				ClickAt(host, start - 18, 100);
+				Assert.Equal(0, chart.Series[0].SelectedIndex);
+				ClickAt(host, start - 288, 100);
+				Assert.Equal(0, chart.Series[3].SelectedIndex);
+			}
+		}
+
 		[Fact]
 		public void PercentFormatLabelsShowShares()
 		{
