@@ -17,7 +17,7 @@ namespace Renvaren.UICharts
 		internal MarksDisplay m_defaultDisplayType;
 		internal MarksDisplay m_displayType;
 		private Pen m_pen = new Pen(Color.LightGray);
-		private Pen m_minorPen = new Pen(Color.LightGray) { DashStyle = DashStyle.Dot };
+		private Pen m_minorPen = new Pen(Color.LightGray);
 		private UIBrush m_interlacedBrush;
 		#endregion
 
@@ -26,6 +26,7 @@ namespace Renvaren.UICharts
 		{
 			m_axis = axis;
 			m_defaultDisplayType = m_displayType = defaultDisplayType;
+			m_minorPen.DashStyle = DashStyle.Dot;
 		}
 		#endregion
 

@@ -12,7 +12,7 @@ namespace Renvaren.UIElements
 	{
 		#region Fields
 
-		private static int s_dpiX;
+		private static int m_dpiX;
 
 		#endregion
 
@@ -40,7 +40,7 @@ namespace Renvaren.UIElements
 		{
 			get
 			{
-				if (s_dpiX == 0)
+				if (m_dpiX == 0)
 				{
 					int dpi = 96;
 					try
@@ -57,9 +57,9 @@ namespace Renvaren.UIElements
 					{
 						dpi = 96;
 					}
-					s_dpiX = dpi;
+					m_dpiX = dpi;
 				}
-				return s_dpiX;
+				return m_dpiX;
 			}
 		}
 

@@ -11,7 +11,7 @@ namespace Renvaren.UIElements.Themes
 	{
 		#region Fields
 
-		private static Fonts s_default;
+		private static Fonts m_default;
 
 		private readonly Font m_control;
 
@@ -33,11 +33,11 @@ namespace Renvaren.UIElements.Themes
 		{
 			get
 			{
-				if (s_default == null)
+				if (m_default == null)
 				{
-					s_default = new Fonts(SystemFonts.DefaultFont);
+					m_default = new Fonts(SystemFonts.DefaultFont);
 				}
-				return s_default;
+				return m_default;
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace Renvaren.UIElements.Themes
 	{
 		#region Fields
 
-		private static readonly UITheme s_default = new UITheme();
+		private static readonly UITheme m_default = new UITheme();
 
 		#endregion
 
@@ -23,7 +23,7 @@ namespace Renvaren.UIElements.Themes
 		{
 			get
 			{
-				return s_default;
+				return m_default;
 			}
 		}
 

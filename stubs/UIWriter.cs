@@ -90,10 +90,12 @@ namespace Renvaren.UIElements
 			{
 				// a property hidden with 'new' comes after the one that hides it: keep the first of each name
 				List<PropertyInfo> properties = new List<PropertyInfo>();
+				List<string> names = new List<string>();
 				foreach (PropertyInfo property in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 				{
-					if (!properties.Exists(p => p.Name == property.Name))
+					if (!names.Contains(property.Name))
 					{
+						names.Add(property.Name);
 						properties.Add(property);
 					}
 				}
