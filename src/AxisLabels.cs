@@ -2,13 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
+using Renvaren.UIElements;
 
 namespace Renvaren.UICharts
 {
 	///<summary>
 	///AxisLabels are the value labels of an axis.
 	///</summary>
-	public class AxisLabels
+	public class AxisLabels : IUISerializable
 	{
 		#region Fields
 		internal UIAxis m_axis;
@@ -111,6 +112,11 @@ namespace Renvaren.UICharts
 			}
 		}
 
+		private bool ShouldSerializeForeColor()
+		{
+			return m_foreBrush != null;
+		}
+
 		/// <summary>Gets or sets the background colour of the highlighted cross value; Empty uses the cross lines' colour.</summary>
 		[XmlAttribute]
 		public Color HighlightBackColor
@@ -204,6 +210,18 @@ namespace Renvaren.UICharts
 			m_highlightTextHPadding = (int)(m_highlightTextHPadding * factor + 0.5);
 			m_highlightTextVPadding = (int)(m_highlightTextVPadding * factor + 0.5);
 			m_fontHeight = 0;
+		}
+
+		/// <summary>Saves the labels.</summary>
+		public void WriteXml(UIWriter writer, string name)
+		{
+			writer.WriteProperties(name, this, false);
+		}
+
+		/// <summary>Loads the labels.</summary>
+		public void ReadXml(UIReader reader)
+		{
+			reader.ReadProperties(this, null, null);
 		}
 		#endregion
 	}

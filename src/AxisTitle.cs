@@ -3,13 +3,14 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
+using Renvaren.UIElements;
 
 namespace Renvaren.UICharts
 {
 	///<summary>
 	///AxisTitle is the title text drawn beside an axis.
 	///</summary>
-	public class AxisTitle
+	public class AxisTitle : IUISerializable
 	{
 		#region Fields
 		internal UIAxis m_axis;
@@ -172,6 +173,18 @@ namespace Renvaren.UICharts
 				return 0;
 			Size size = Size;
 			return (m_bVertical ? size.Width : size.Height) + m_spacing;
+		}
+
+		/// <summary>Saves the title.</summary>
+		public void WriteXml(UIWriter writer, string name)
+		{
+			writer.WriteProperties(name, this, false);
+		}
+
+		/// <summary>Loads the title.</summary>
+		public void ReadXml(UIReader reader)
+		{
+			reader.ReadProperties(this, null, null);
 		}
 		#endregion
 	}

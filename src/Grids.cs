@@ -10,7 +10,7 @@ namespace Renvaren.UICharts
 	///<summary>
 	///Grids are the lines and interlaced bands across the chart area at an axis' grid values.
 	///</summary>
-	public class Grids
+	public class Grids : IUISerializable
 	{
 		#region Fields
 		internal UIAxis m_axis;
@@ -62,7 +62,6 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>Gets or sets the brush of the interlaced bands, every other space between two grid lines; null draws none.</summary>
-		[XmlIgnore]
 		public UIBrush InterlacedBrush
 		{
 			get { return m_interlacedBrush; }
@@ -147,6 +146,18 @@ namespace Renvaren.UICharts
 				if (band.Width > 0 && band.Height > 0)
 					m_interlacedBrush.Fill(e, band);
 			}
+		}
+
+		/// <summary>Saves the grids.</summary>
+		public void WriteXml(UIWriter writer, string name)
+		{
+			writer.WriteProperties(name, this, false);
+		}
+
+		/// <summary>Loads the grids.</summary>
+		public void ReadXml(UIReader reader)
+		{
+			reader.ReadProperties(this, null, null);
 		}
 		#endregion
 	}

@@ -229,10 +229,18 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		/// <summary>Gets the text shown in the legend: the name of the series.</summary>
+		/// <summary>Gets or sets the text shown in the legend: the name of the series.</summary>
 		public string LegendText
 		{
 			get { return m_name; }
+			set
+			{
+				if (m_name != value)
+				{
+					m_name = value;
+					OnPropertyChanged(PropertyChangedFlags.LegendChange, "LegendText");
+				}
+			}
 		}
 
 		/// <summary>Gets whether the series is shown in the legend.</summary>

@@ -2,13 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
+using Renvaren.UIElements;
 
 namespace Renvaren.UICharts
 {
 	///<summary>
 	///Tickmarks are the major and minor marks along an axis.
 	///</summary>
-	public class Tickmarks
+	public class Tickmarks : IUISerializable
 	{
 		#region Fields
 		internal UIAxis m_axis;
@@ -170,6 +171,18 @@ namespace Renvaren.UICharts
 		{
 			m_length = (int)(m_length * factor + 0.5);
 			m_minorLength = (int)(m_minorLength * factor + 0.5);
+		}
+
+		/// <summary>Saves the tickmarks.</summary>
+		public void WriteXml(UIWriter writer, string name)
+		{
+			writer.WriteProperties(name, this, false);
+		}
+
+		/// <summary>Loads the tickmarks.</summary>
+		public void ReadXml(UIReader reader)
+		{
+			reader.ReadProperties(this, null, null);
 		}
 		#endregion
 	}

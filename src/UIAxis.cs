@@ -1111,6 +1111,11 @@ namespace Renvaren.UICharts
 			}
 		}
 
+		private bool ShouldSerializeVisibleRange()
+		{
+			return !ZoomToFit;
+		}
+
 		protected virtual UIChartScrollBar OnCreateScroller()
 		{
 			return new UIChartScrollBar(this);

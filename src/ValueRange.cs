@@ -1,10 +1,13 @@
 using System;
+using System.ComponentModel;
+using System.Globalization;
 
 namespace Renvaren.UICharts
 {
 	/// <summary>
 	/// A range of values on an axis, from <see cref="Min"/> to <see cref="Max"/>.
 	/// </summary>
+	[TypeConverter(typeof(ValueRangeConverter))]
 	public struct ValueRange
 	{
 		#region Fields
@@ -114,8 +117,30 @@ namespace Renvaren.UICharts
 		/// <summary>Returns the range as text.</summary>
 		public override string ToString()
 		{
-			return m_min.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + m_max.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			return m_min.ToString("R", CultureInfo.InvariantCulture) + ";" + m_max.ToString("R", CultureInfo.InvariantCulture);
 		}
 		#endregion
+	}
+
+	/// <summary>
+	/// Reads a <see cref="ValueRange"/> from its text, "min;max" in the invariant culture; the text is the range's ToString().
+	/// </summary>
+	internal class ValueRangeConverter : TypeConverter
+	{
+		/// <summary>Returns true for text.</summary>
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+		}
+
+		/// <summary>Returns the range that the text gives.</summary>
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			string text = value as string;
+			if (text == null)
+				return base.ConvertFrom(context, culture, value);
+			string[] bounds = text.Split(';');
+			return new ValueRange(double.Parse(bounds[0], CultureInfo.InvariantCulture), double.Parse(bounds[1], CultureInfo.InvariantCulture));
+		}
 	}
 }

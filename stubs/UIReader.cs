@@ -49,6 +49,7 @@ namespace Renvaren.UIElements
 		/// <remarks>
 		/// A property whose value is an <see cref="IUISerializable"/> object is filled in place through its ReadXml.
 		/// Unknown names, [XmlIgnore] and Hidden properties (but for IUISerializable values) are passed over.
+		/// A brush property is set to a new brush read from its element.
 		/// </remarks>
 		/// <param name="obj">The object whose properties are set.</param>
 		/// <param name="reserved">Every caller passes null; the value is not used.</param>
@@ -167,6 +168,12 @@ namespace Renvaren.UIElements
 			if (serializable != null)
 			{
 				ReadNested(serializable);
+			}
+			else if (property.GetSetMethod() != null && typeof(UIBrushBase).IsAssignableFrom(property.PropertyType))
+			{
+				object brush = Activator.CreateInstance(property.PropertyType);
+				ReadProperties(brush, null, null);
+				Invoke(property.GetSetMethod(), obj, new object[] { brush });
 			}
 			else if (property.GetSetMethod() != null)
 			{

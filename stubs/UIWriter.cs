@@ -79,6 +79,7 @@ namespace Renvaren.UIElements
 		/// Written are the public read-write properties, and the read-only ones whose value is an <see cref="IUISerializable"/>
 		/// (through its own WriteXml, even where Hidden). Left out are [XmlIgnore] and other Hidden properties, values equal to their [DefaultValue],
 		/// those whose ShouldSerializeX() returns false, and values that have no invariant text form.
+		/// A brush is written as an element of its colour, border colour and border thickness.
 		/// </remarks>
 		/// <param name="name">The name of the element.</param>
 		/// <param name="obj">The object whose properties are written.</param>
@@ -184,6 +185,12 @@ namespace Renvaren.UIElements
 			if (serializable != null)
 			{
 				WriteXml(serializable, property.Name);
+				return;
+			}
+			UIBrushBase brush = value as UIBrushBase;
+			if (brush != null && !asAttribute)
+			{
+				WriteProperties(property.Name, brush, false);
 				return;
 			}
 			string text;

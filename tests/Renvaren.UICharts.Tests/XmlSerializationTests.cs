@@ -39,6 +39,46 @@ namespace Renvaren.UICharts.Tests
 			Assert.Equal(DashStyle.Dash, copy.Levels[1].Style);
 		}
 
+		[Fact]
+		public void AxisTitleLabelsTickmarksGridsRangeAndStripsComeBackAndPaintTheSame()
+		{
+			UIChart chart = LineChart();
+			UIAxis axis = chart.AxisY;
+			axis.Title.Text = "Amount (EUR)";
+			axis.Labels.StringFormat = "0.0";
+			axis.Labels.Step = 2;
+			axis.Tickmarks.DisplayType = MarksDisplay.MajorAndMinors;
+			axis.Tickmarks.MinorCount = 5;
+			axis.Grids.Color = Color.Silver;
+			axis.Grids.InterlacedBrush = new UIBrush(Color.LightYellow);
+			axis.TotalRange = new ValueRange(0, 90);
+			Strip strip = new Strip(20, 40, Color.LightBlue);
+			strip.Brush.BorderColor = Color.Blue;
+			strip.Brush.BorderThickness = 2;
+			axis.Strips.Add(strip);
+			Bitmap picture = Paint(chart);
+
+			string xml = Write(w => axis.WriteXml(w, "AxisY"));
+			Assert.DoesNotContain(" ForeColor=", xml);
+			UIChart copyChart = LineChart();
+			UIAxis copy = copyChart.AxisY;
+			Read(xml, copy.ReadXml);
+
+			Assert.Equal("Amount (EUR)", copy.Title.Text);
+			Assert.Equal("0.0", copy.Labels.StringFormat);
+			Assert.Equal(2, copy.Labels.Step);
+			Assert.Equal(5, copy.Tickmarks.MinorCount);
+			Assert.Equal(Color.Silver.ToArgb(), copy.Grids.Color.ToArgb());
+			Assert.Equal(Color.LightYellow.ToArgb(), copy.Grids.InterlacedBrush.Color.ToArgb());
+			Assert.Equal(RangeMode.FixedRange, copy.RangeMode);
+			Assert.Equal(new ValueRange(0, 90), copy.TotalRange);
+			UIBrush brush = copy.Strips[0].Brush;
+			Assert.Equal(Color.LightBlue.ToArgb(), brush.Color.ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), brush.BorderColor.ToArgb());
+			Assert.Equal(2, brush.BorderThickness);
+			AssertSamePicture(picture, Paint(copyChart));
+		}
+
 		#endregion
 
 		#region The rules
@@ -70,26 +110,54 @@ namespace Renvaren.UICharts.Tests
 		}
 
 		[Fact]
-		public void SeriesCollectionComesBackWithItsItemTypes()
+		public void SeriesCollectionComesBackWithItsItemTypesAndNames()
 		{
 			UIChart chart = new UIChart();
 			NumericSeries series = new NumericSeries(Color.Red, "a", new double[] { 1, 2 });
 			series.ViewType = ViewType.Line;
 			chart.Series.Add(series);
+			chart.Series.Add(new NumericSeries(Color.Blue, "b", new double[] { 2, 1 }));
 
 			string xml = Write(w => chart.Series.WriteXml(w, "Series"));
 			UIChart copy = new UIChart();
 			Read(xml, copy.Series.ReadXml);
 
-			Assert.Equal(1, copy.Series.Count);
+			Assert.Equal(2, copy.Series.Count);
 			NumericSeries read = Assert.IsType<NumericSeries>(copy.Series[0]);
 			Assert.Equal(Color.Red.ToArgb(), read.Color.ToArgb());
 			Assert.Equal(ViewType.Line, read.ViewType);
+			Assert.Equal("a", read.LegendText);
+			Assert.Equal("b", copy.Series[1].LegendText);
 		}
 
 		#endregion
 
 		#region Helpers
+
+		private static UIChart LineChart()
+		{
+			UIChart chart = new UIChart();
+			NumericSeries series = new NumericSeries(Color.Red, "Values", new double[] { 10, 60, 30, 80, 50 });
+			series.ViewType = ViewType.Line;
+			chart.Series.Add(series);
+			return chart;
+		}
+
+		private static Bitmap Paint(UIChart chart)
+		{
+			using (TestHost host = new TestHost(chart))
+				return host.Paint();
+		}
+
+		private static void AssertSamePicture(Bitmap expected, Bitmap actual)
+		{
+			int different = 0;
+			for (int x = 0; x < expected.Width; x++)
+				for (int y = 0; y < expected.Height; y++)
+					if (expected.GetPixel(x, y) != actual.GetPixel(x, y))
+						different++;
+			Assert.Equal(0, different);
+		}
 
 		private static string Write(Action<UIWriter> write)
 		{
