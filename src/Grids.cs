@@ -10,14 +10,14 @@ namespace Renvaren.UICharts
 	///<summary>
 	///Grids are the lines and interlaced bands across the chart area at an axis' grid values.
 	///</summary>
-	public class Grids
+	public class Grids : IUISerializable
 	{
 		#region Fields
 		internal UIAxis m_axis;
 		internal MarksDisplay m_defaultDisplayType;
 		internal MarksDisplay m_displayType;
 		private Pen m_pen = new Pen(Color.LightGray);
-		private Pen m_minorPen = new Pen(Color.LightGray) { DashStyle = DashStyle.Dot };
+		private Pen m_minorPen = new Pen(Color.LightGray);
 		private UIBrush m_interlacedBrush;
 		#endregion
 
@@ -26,6 +26,7 @@ namespace Renvaren.UICharts
 		{
 			m_axis = axis;
 			m_defaultDisplayType = m_displayType = defaultDisplayType;
+			m_minorPen.DashStyle = DashStyle.Dot;
 		}
 		#endregion
 
@@ -61,7 +62,6 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>Gets or sets the brush of the interlaced bands, every other space between two grid lines; null draws none.</summary>
-		[XmlIgnore]
 		public UIBrush InterlacedBrush
 		{
 			get { return m_interlacedBrush; }
@@ -146,6 +146,18 @@ namespace Renvaren.UICharts
 				if (band.Width > 0 && band.Height > 0)
 					m_interlacedBrush.Fill(e, band);
 			}
+		}
+
+		/// <summary>Saves the grids.</summary>
+		public void WriteXml(UIWriter writer, string name)
+		{
+			writer.WriteProperties(name, this, false);
+		}
+
+		/// <summary>Loads the grids.</summary>
+		public void ReadXml(UIReader reader)
+		{
+			reader.ReadProperties(this, null, null);
 		}
 		#endregion
 	}
