@@ -58,7 +58,7 @@ namespace Renvaren.UICharts
 		/// </summary>
 		public SeriesColor this[int index]
 		{
-			get { return (SeriesColor)InnerList[index % Count]; }
+			get { return Count > 0 ? (SeriesColor)InnerList[index % Count] : null; }
 			set { List[index % Count] = value; }
 		}
 

@@ -107,8 +107,6 @@ namespace Renvaren.UICharts
 
 		internal void SetChartPanelAxisX(UIAxis axisX, bool bPrimary)
 		{
-			m_axisX = axisX;
-
 			if (axisX.m_series.IsEmpty)
 			{
 				// use axed x primary description
@@ -127,6 +125,7 @@ namespace Renvaren.UICharts
 					}
 				}
 			}
+			m_axisX = axisX;
 
 			if (bPrimary || m_axisX.m_chart == null)
 			{

@@ -425,8 +425,8 @@ namespace Renvaren.UICharts
 						sr.IsSelected = !sr.IsSelected;
 						Invalidate();
 					}
+					return;
 				}
-				return;
 			}
 			base.OnClick(e);
 		}
