@@ -257,7 +257,7 @@ namespace Renvaren.UICharts
 				foreach(Level level in m_axis.m_levels)
 				{
 					value = level.Value;
-					if (visibleRange.m_min < value && visibleRange.m_max > value)
+					if (visibleRange.m_min <= value && visibleRange.m_max >= value)
 					{
 						pixel = m_axis.m_transformation.ToPixelPosition(value);
 						g.DrawLine(level.Pen, x1, pixel, x2, pixel);

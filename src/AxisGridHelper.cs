@@ -178,7 +178,7 @@ namespace Renvaren.UICharts
 							m_gridHelper[j] = new GridHelper(axis, m_gridStep * i);
 						// now calculate first grid
 						m_firstGrid = min0 * m_gridStep;
-						m_firstGridIdx = (int)((m_firstGrid - totalRange.Min) / step);
+						m_firstGridIdx = (int)((m_firstGrid - totalRange.Min) / m_gridStep);
 					}
 
 					InitLabels(g, axis);
@@ -474,7 +474,7 @@ namespace Renvaren.UICharts
 						x += (sizeMinus2Units - j) / 2;
 
 					if (x + j < left)
-						x = left+j;
+						x = left;
 					g.DrawString(m_gridHelper[0].Label, m_labelFont, foreBrush, x, labelPosY);
 					i++;
 					currentGridIdx++;
@@ -588,7 +588,7 @@ namespace Renvaren.UICharts
 					}
 				}
 
-				if (m_axis.m_levels != null && m_axis.Levels.Count > 0)
+				if (m_axis.m_levels != null && m_axis.m_levels.Visible && m_axis.Levels.Count > 0)
 					DrawHorizontalLevelLabels(g, labelPosY);
 			}
 			return labelPosY;

@@ -19,6 +19,7 @@ namespace Renvaren.UICharts
 
 		private double m_value;
 		internal Pen m_pen;
+		private Pen m_inheritedColorPen;
 
 		/// <summary>
 		/// Initializes a new instance of a Level object.
@@ -58,6 +59,11 @@ namespace Renvaren.UICharts
 			{
 				m_pen.Dispose();
 				m_pen = null;
+			}
+			if (m_inheritedColorPen != null)
+			{
+				m_inheritedColorPen.Dispose();
+				m_inheritedColorPen = null;
 			}
 		}
 
@@ -145,7 +151,20 @@ namespace Renvaren.UICharts
 
 		internal Pen Pen
 		{
-			get { return ( (m_pen != null) && (m_pen.Color.A > 0) ) ? m_pen : ((m_owner != null) ? m_owner.Pen : LevelCollection.m_defaultPen); }
+			get
+			{
+				if (m_pen != null && m_pen.Color.A <= 0)
+				{
+					// an own thickness or style drawn in the inherited color
+					if (m_inheritedColorPen == null)
+						m_inheritedColorPen = new Pen(Color.Empty);
+					m_inheritedColorPen.Color = Color;
+					m_inheritedColorPen.Width = m_pen.Width;
+					m_inheritedColorPen.DashStyle = m_pen.DashStyle;
+					return m_inheritedColorPen;
+				}
+				return ( (m_pen != null) && (m_pen.Color.A > 0) ) ? m_pen : ((m_owner != null) ? m_owner.Pen : LevelCollection.m_defaultPen);
+			}
 		}
 
 		/// <summary>

@@ -78,6 +78,14 @@ namespace Renvaren.UICharts
 			m_owner.OnPropertyChanged(PropertyChangedFlags.ViewChange, "StripCollection.Remove");
 			base.OnRemoveComplete(index, value);
 		}
+
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			((Strip)oldValue).m_owner = null;
+			((Strip)newValue).m_owner = this;
+			m_owner.OnPropertyChanged(PropertyChangedFlags.ViewChange, "StripCollection.Set");
+			base.OnSetComplete(index, oldValue, newValue);
+		}
 		#endregion
 
 		#region Methods

@@ -949,7 +949,7 @@ namespace Renvaren.UICharts
 				{
 					if (m_sizes.ScrollerSize > 0 && m_tickmarks.m_type != MarksType.Outside)
 					{
-						m_axisPosition = chartArea.X - (int)axisThickness;
+						m_axisPosition = chartArea.Right - 1 + (int)(axisThickness / 2);
 						m_tickmarks.DrawVMarks(g, m_axisPosition, tickMarkY0, tickMarkY1, axisThickness);
 						position += padding;
 						m_axisPosition = position;
@@ -1794,7 +1794,7 @@ namespace Renvaren.UICharts
 			{
 				if (value < 1)
 					value = 1;
-				if (value > m_maxPointSpacing)
+				if (m_maxPointSpacing > 0 && value > m_maxPointSpacing)
 					value = m_maxPointSpacing;
 				if (m_pointSpacing != value)
 				{
@@ -1830,7 +1830,7 @@ namespace Renvaren.UICharts
 				if (m_maxPointSpacing != value)
 				{
 					m_maxPointSpacing = value;
-					if (m_pointSpacing > m_maxPointSpacing)
+					if (m_maxPointSpacing > 0 && m_pointSpacing > m_maxPointSpacing)
 						m_pointSpacing = m_maxPointSpacing;
 					m_actualGridSpacing = 0;
 					OnPropertyChanged(PropertyChangedFlags.ScaleChange, "MaxPointSpacing");
@@ -2765,7 +2765,6 @@ namespace Renvaren.UICharts
 				//get axis rectangle
 				if (IsArgumentAxis)
 				{
-					rect.Height = m_sizes.Size;
 					if (m_displayType == AxisDisplay.OnNearSide)
 					{
 						rect.Y = rect.Bottom;
@@ -2774,10 +2773,10 @@ namespace Renvaren.UICharts
 					{//on farther side
 						rect.Y = rect.Top - m_sizes.Size;
 					}
+					rect.Height = m_sizes.Size;
 				}
 				else
 				{//Y-axis
-					rect.Width = m_sizes.Size; 
 					if (m_displayType == AxisDisplay.OnNearSide)
 					{
 						rect.X = rect.Left - m_sizes.Size;
@@ -2786,6 +2785,7 @@ namespace Renvaren.UICharts
 					{//on farther side
 						rect.X = rect.Right;
 					}
+					rect.Width = m_sizes.Size; 
 				}
 				m_chart.InvalidateContent(rect);
 			}
@@ -2997,8 +2997,8 @@ namespace Renvaren.UICharts
 			long rez;
 			if (m_measurementUnit > 1)
 			{
-				rez = (long)(val * m_measurementUnit);
-				return rez/m_measurementUnit;
+				rez = (long)(val / m_measurementUnit);
+				return rez * m_measurementUnit;
 			}
 			rez = (int)(val / m_measurementUnit);
 			return rez * m_measurementUnit;

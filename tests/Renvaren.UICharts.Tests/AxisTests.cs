@@ -119,6 +119,9 @@ namespace Renvaren.UICharts.Tests
 			chart.AxisY.Strips.Add(-50, 40, Color.Red);
 			chart.AxisX.Strips.Add(-5, 3, Color.Blue);
 			chart.AxisY.Levels.Add(60, Color.Lime);
+			Level thick = new Level(20);
+			chart.AxisY.Levels.Add(thick);
+			thick.Thickness = 5;
 			using (Bitmap bitmap = Paint(chart))
 			{
 				Rectangle area = chart.ChartArea;
@@ -131,6 +134,25 @@ namespace Renvaren.UICharts.Tests
 				Assert.InRange(blue.Min(), area.X, area.X + 1);
 				Assert.InRange(blue.Max() - chart.AxisX.Transformation.ToPixelPosition(3), -1, 0);
 				Assert.True(Count(bitmap, chart.AxisY.Transformation.ToPixelPosition(60), area.X, area.Right, c => same(c, Color.Lime)) > area.Width / 2);
+				// a level with its own thickness and no colour of its own: the levels' colour, five pixels thick
+				int level = chart.AxisY.Transformation.ToPixelPosition(20);
+				Assert.True(Count(bitmap, area.X + 5, level - 3, level + 4, c => c.ToArgb() == AxisColor, true) >= 5);
+			}
+		}
+
+		[Fact]
+		public void InsideTickmarksOfAFarAxisWithAScrollerStandAtTheFarEdgeOfTheChartArea()
+		{
+			UIChart chart = LineChart(100);
+			chart.AxisY.DisplayType = AxisDisplay.OnFartherSide;
+			chart.AxisY.Tickmarks.Type = MarksType.Inside;
+			chart.AxisY.VisibleRange = new ValueRange(0, 50);
+			using (Bitmap bitmap = Paint(chart))
+			{
+				Assert.True(chart.AxisY.ScrollerIsVisible);
+				Rectangle area = chart.ChartArea;
+				int grid = chart.AxisY.m_axisGridHelper.m_gridHelper.Select(g => g.Position).First(p => p > area.Y + 5 && p < area.Bottom - 5);
+				Assert.True(Count(bitmap, grid, area.Right - 5, area.Right, c => c.ToArgb() == AxisColor) >= 4);
 			}
 		}
 

@@ -133,6 +133,14 @@ namespace Renvaren.UICharts.Tests
 			host.Paint();
 			Assert.Equal(chart.ArgumentRange, chart.VisibleArguments);
 			Assert.Equal(3, zoomed);
+
+			// MaxPointSpacing 0 sets no limit: the spacing stays, and zooming in goes past 30 pixels a point
+			int spacing = chart.AxisX.PointSpacing;
+			chart.AxisX.MaxPointSpacing = 0;
+			Assert.Equal(spacing, chart.AxisX.PointSpacing);
+			chart.AxisX.ZoomFactor = 2.5;
+			host.Paint();
+			Assert.True(chart.AxisX.ActualPointSpacing > 30);
 		}
 
 		[Fact]
