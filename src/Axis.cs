@@ -777,7 +777,7 @@ namespace Renvaren.UICharts
 			int chartBottom = m_chartRect.Bottom;
 
 			int delta = chartRight - chartLeft + 1;
-			int idx = chartLeft;
+			int idx = chartLeft - 1;
 			int didx = 0;
 
 			if (delta < 0)
@@ -804,8 +804,8 @@ namespace Renvaren.UICharts
 					{
 						if (devposX != idx)
 						{
-							didx = idx - chartLeft;
 							idx = devposX;
+							didx = idx - chartLeft;
 							points[didx].X = devposX;
 						}
 						value = m_Y.m_A + value*m_Y.m_B;
@@ -926,7 +926,12 @@ namespace Renvaren.UICharts
 			SetX(e.m_axisX);
 			SetY(e.m_axisY.m_transformation);
 			m_pointWidth = pointWidth;
+			int previousShift = m_pointShift;
 			m_pointShift = pointShift;
+			if (this.PointLocation == PointLocation.BetweenTickmarks)
+			{
+				m_pointShift += (int)(e.m_axisX.ActualPointSpacing / 2d);
+			}
 
 			m_arguments = e.AxisX.m_series;
 			int firstArgumentIndex = m_arguments.FirstVisibleIndex;
@@ -939,14 +944,10 @@ namespace Renvaren.UICharts
 			}
 			if (m_points != null)
 			{
-				if (m_lastCalculatedVisibleCount != m_series.VisibleCount || m_pointShift != pointShift)
+				if (m_lastCalculatedVisibleCount != m_series.VisibleCount || m_pointShift != previousShift)
 				{
 					OnVisibleArgumentRangeChanged();
 				}
-			}
-			if (this.PointLocation == PointLocation.BetweenTickmarks)
-			{
-				m_pointShift += (int)(e.m_axisX.ActualPointSpacing / 2d);
 			}
 			m_X.m_A += m_pointShift;
 			return m_series.Count;
@@ -1039,7 +1040,7 @@ namespace Renvaren.UICharts
 				Point[] pts = Points;
 				if (pts != null)
 				{
-					int firstIdx = m_series.FirstVisibleIndex;
+					int firstIdx = m_firstValueIndex;
 					int lastIdx = m_series.LastVisibleIndex;
 					int cnt = pts.Length;
 

@@ -372,7 +372,7 @@ public class ColumnView : SeriesView
 		m_xBarShift = (int)(((float)m_barWidth + 0.5) / 2.0);
 		if (r.m_min < 0.0 && r.m_max > 0.0) {
 			m_y0 = m_Y.ToPixelPosition(0.0);
-		} else if (r.m_max < 0.0) {
+		} else if (r.m_max <= 0.0) {
 			m_y0 = chartArea.Top;
 		} else {
 			m_y0 = chartArea.Bottom;

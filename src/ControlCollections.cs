@@ -281,7 +281,7 @@ namespace Renvaren.UICharts
 			}
 			set
 			{
-				if (m_numValues[index] != value)
+				if (!object.Equals(m_numValues[index], value))
 				{
 					m_numValues[index] = value;
 					OnPropertyChanged(PropertyChangedFlags.ViewChange, "");
@@ -335,7 +335,7 @@ namespace Renvaren.UICharts
 		{
 			if (m_numValues != null && m_count > 0)
 			{
-				Array.Sort(m_numValues as Array, new ValueComparer());
+				System.Collections.ArrayList.Adapter(m_numValues).Sort(new ValueComparer());
 			}
 		}
 
@@ -353,8 +353,8 @@ namespace Renvaren.UICharts
 		{
 			int System.Collections.IComparer.Compare(object x, object y)
 			{
-				double x2 = (double)x;
-				double y2 = (double)y;
+				double x2 = Convert.ToDouble(x);
+				double y2 = Convert.ToDouble(y);
 				return x2 == y2 ? 0 : x2 > y2 ? 1 : -1;
 			}
 		}

@@ -28,7 +28,8 @@ public class PointLabels : PointLabelsBase {
 		}
 
 		set {
-			value %= 360;
+			if (value != 400)
+				value %= 360;
 			if (m_angle != value) {
 				m_angle = value;
 				m_series.OnPropertyChanged(PropertyChangedFlags.LabelsChange, "Angle");

@@ -261,7 +261,7 @@ namespace Renvaren.UICharts
 
 						if (m_linePen == null)
 							m_linePen = new Pen(m_boxBrush.BorderColor, width);
-						else if (m_linePen.Color != m_boxBrush.BorderColor)
+						else if (m_linePen.Color != m_boxBrush.BorderColor || m_linePen.Width != width)
 						{
 							m_linePen.Color = m_boxBrush.BorderColor;
 							m_linePen.Width = width;
@@ -303,8 +303,9 @@ namespace Renvaren.UICharts
 
 			if ( m_boxBrushChanged == false )
 			{
+				int lineColorShift = m_lineColorShift;
 				m_boxBrush.BorderColor = (m_lineColorShift <= 0) ? color : Helper.GradientColor(color, m_lineColorShift);
-				m_boxBrush.BorderColor = color;
+				m_lineColorShift = lineColorShift;
 				m_boxBrushChanged = false;
 			}
 		}

@@ -32,7 +32,7 @@ namespace Renvaren.UICharts
 		{
 			m_series = series;
 			OnInitialize();
-			OnSeriesColorChanged(m_series.m_colors);
+			OnSeriesColorChanged(m_series != null ? m_series.m_colors : null);
 		}
 
 
@@ -64,7 +64,7 @@ namespace Renvaren.UICharts
 		/// Gets or set the value that determines whether the points is displayed.
 		/// </summary>
 		[XmlAttribute]
-		[DefaultValue(PointDisplayType.Invisible)]
+		[DefaultValue(PointDisplayType.VisibleForSelectedPoint)]
 		public PointDisplayType DisplayType
 		{
 			get 
@@ -83,12 +83,12 @@ namespace Renvaren.UICharts
 
 		protected virtual bool ShouldSerializeDisplayType()
 		{
-			return (m_displayType != PointDisplayType.Invisible);
+			return (m_displayType != PointDisplayType.VisibleForSelectedPoint);
 		}
 
 		public virtual void ResetDisplayType()
 		{
-			m_displayType = PointDisplayType.Invisible;
+			m_displayType = PointDisplayType.VisibleForSelectedPoint;
 		}
 
 		internal virtual void OnInitialize()

@@ -169,7 +169,7 @@ namespace Renvaren.UICharts
 
 		/// <summary>
 		/// Paints the drawn columns against their value axes: the views of the columns (a stacked group through the view of its first series),
-		/// then the point labels and point markers. Columns whose views share the point space divide the point width.
+		/// then the point labels and point markers. Columns whose views share the point space divide the point width, a stacked group taking one share.
 		/// </summary>
 		internal void OnPaint(UIChartPaintEventArgs e, Rectangle chartArea, int pointShift, int pointWidth)
 		{
@@ -178,7 +178,7 @@ namespace Renvaren.UICharts
 			int shared = 0;
 			foreach (Series series in m_columns)
 			{
-				if (IsDrawn(series) && series.View.m_bSharePointSpace)
+				if (IsDrawn(series) && series.View.m_bSharePointSpace && (series.m_group == null || series.m_group[0] == series))
 					shared++;
 			}
 			int width = shared > 1 ? pointWidth / shared : pointWidth;
@@ -190,7 +190,11 @@ namespace Renvaren.UICharts
 				SeriesView view = series.View;
 				e.m_axisY = series.IsSecondary ? chart.AxisSecondaryY : chart.AxisY;
 				if (view.m_bSharePointSpace)
+				{
+					if (series.m_group != null && series.m_group[0] != series)
+						k--;	// the group paints once, in the share of its first series
 					view.Initialize(e, pointShift + (2 * k++ + 1 - shared) * width / 2, width);
+				}
 				else
 					view.Initialize(e, pointShift, pointWidth);
 				view.m_origin = chartArea.Location;

@@ -52,6 +52,65 @@ namespace Renvaren.UICharts.Tests
 				Assert.True(Has(bitmap, Color.Lime, x, top + 3, next, top + 3));
 				Assert.False(Has(bitmap, Color.Lime, x, top - 3, next, top - 3));
 			}
+
+			// columns of negative values only hang from zero, the top of the chart area
+			UIChart negative = new UIChart();
+			Add(negative, Color.Blue, ViewType.Column, DisplayType.PrimaryData, -10, -20, -30);
+			negative.AxisY.TotalRange = new ValueRange(-40, 0);
+			bitmap = new TestHost(negative).Paint();
+			y = negative.AxisY.m_transformation;
+			Assert.True(Has(bitmap, Color.Blue, X(negative, 1), y.ToPixelPosition(-5), X(negative, 2), y.ToPixelPosition(-5)));
+			Assert.False(Has(bitmap, Color.Blue, X(negative, 1), y.ToPixelPosition(-25), X(negative, 2), y.ToPixelPosition(-25)));
+		}
+
+		[Fact]
+		public void ColumnsDivideThePointWidthAndAStackedGroupTakesOneShare()
+		{
+			UIChart chart = new UIChart();
+			NumericSeries a = Add(chart, Color.Red, ViewType.Column, DisplayType.PrimaryData, 10, 20);
+			NumericSeries b = Add(chart, Color.Blue, ViewType.Column, DisplayType.PrimaryData, 20, 10);
+			TestHost host = new TestHost(chart);
+			host.Paint();
+			UIChart single = new UIChart();
+			NumericSeries alone = Add(single, Color.Red, ViewType.Column, DisplayType.PrimaryData, 10, 20);
+			new TestHost(single).Paint();
+
+			// with b hidden, a takes the whole point width where a column alone stands
+			b.DisplayType = DisplayType.Hidden;
+			host.Paint();
+			Assert.Equal(alone.View.PointWidth, a.View.PointWidth);
+			Assert.Equal(alone.View.Points, a.View.Points);
+
+			NumericSeries c = Add(chart, Color.Lime, ViewType.StackedBar, DisplayType.PrimaryData, 5, 5);
+			NumericSeries d = Add(chart, Color.Yellow, ViewType.StackedBar, DisplayType.PrimaryData, 5, 5);
+			((ColumnView)c.View).SharePointSpace = ((ColumnView)d.View).SharePointSpace = true;
+			host.Paint();
+			Assert.Equal(alone.View.PointWidth / 2, a.View.PointWidth);
+			Assert.Equal(alone.View.PointWidth / 2, c.View.PointWidth);
+			Assert.Equal(c.View.PointSpacingCenterOffsetX, d.View.PointSpacingCenterOffsetX);
+		}
+
+		private class SortedSeries : NumericSeries
+		{
+			public void Sort()
+			{
+				OnSortValues();
+			}
+		}
+
+		[Fact]
+		public void ValuesOfAnyNumericListSort()
+		{
+			SortedSeries series = new SortedSeries();
+			int[] integers = { 3, 1, 2 };
+			series.ValueList = integers;
+			series.Sort();
+			Assert.Equal(new[] { 1, 2, 3 }, integers);
+
+			System.Collections.Generic.List<double> list = new System.Collections.Generic.List<double> { 2.5, -1, 0 };
+			series.ValueList = list;
+			series.Sort();
+			Assert.Equal(new[] { -1, 0, 2.5 }, list);
 		}
 
 		[Fact]

@@ -68,6 +68,41 @@ namespace Renvaren.UICharts.Tests
 		}
 
 		[Fact]
+		public void MorePointsThanPixelsMakeOnePointInEachPixelColumn()
+		{
+			UIChart chart = new UIChart();
+			double[] values = new double[3000];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = i;
+			NumericSeries line = Add(chart, Color.Red, ViewType.Line, values);
+			new TestHost(chart).Paint();
+			Assert.True(line.View.m_bXDataScaleNeeded);
+			Transformation x = chart.AxisX.m_transformation, y = chart.AxisY.m_transformation;
+			Point[] points = line.View.Points;
+
+			// each column of arguments has its point, at the lowest (here the first) of their values
+			int j = -1;
+			for (int i = 0; i < values.Length; i++)
+			{
+				if (j < 0 || points[j].X != x.ToPixelPosition(i))
+					Assert.Equal(new Point(x.ToPixelPosition(i), y.ToPixelPosition(i)), points[++j]);
+			}
+			Assert.Equal(points.Length - 1, j);
+		}
+
+		[Fact]
+		public void PointLabelsBelongToTheirPointsAfterLeadingMissingValues()
+		{
+			UIChart chart = new UIChart();
+			NumericSeries line = Add(chart, Color.Red, ViewType.Line, double.NaN, 10, 20);
+			line.Labels.DisplayType = PointDisplayType.VisibleForAllPoints;
+			System.Collections.Generic.List<double> labelled = new System.Collections.Generic.List<double>();
+			line.m_GetValueLabel = (value, format) => { labelled.Add(value); return value.ToString(); };
+			new TestHost(chart).Paint();
+			Assert.Equal(new double[] { 10, 20 }, labelled);
+		}
+
+		[Fact]
 		public void TrendBarSpansFromTheBottomOfTheChartAreaToItsValue()
 		{
 			UIChart chart = new UIChart();

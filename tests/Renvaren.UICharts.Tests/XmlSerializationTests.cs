@@ -92,6 +92,7 @@ namespace Renvaren.UICharts.Tests
 
 			Level level = new Level(0);
 			Assert.DoesNotContain("Value=", Write(w => level.WriteXml(w, "Level")));
+			Assert.Equal("<PointObject />", Write(w => new PointObject().WriteXml(w, "PointObject")));
 		}
 
 		[Fact]
@@ -115,6 +116,7 @@ namespace Renvaren.UICharts.Tests
 			UIChart chart = new UIChart();
 			NumericSeries series = new NumericSeries(Color.Red, "a", new double[] { 1, 2 });
 			series.ViewType = ViewType.Line;
+			series.Markers.DisplayType = PointDisplayType.Invisible;
 			chart.Series.Add(series);
 			chart.Series.Add(new NumericSeries(Color.Blue, "b", new double[] { 2, 1 }));
 
@@ -127,6 +129,8 @@ namespace Renvaren.UICharts.Tests
 			Assert.Equal(Color.Red.ToArgb(), read.Color.ToArgb());
 			Assert.Equal(ViewType.Line, read.ViewType);
 			Assert.Equal("a", read.LegendText);
+			Assert.Equal(PointDisplayType.Invisible, read.Markers.DisplayType);
+			Assert.Equal(PointDisplayType.VisibleForSelectedPoint, copy.Series[1].Markers.DisplayType);
 			Assert.Equal("b", copy.Series[1].LegendText);
 		}
 
