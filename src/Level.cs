@@ -163,7 +163,7 @@ namespace Renvaren.UICharts
 					m_inheritedColorPen.DashStyle = m_pen.DashStyle;
 					return m_inheritedColorPen;
 				}
-				return ( (m_pen != null) && (m_pen.Color.A > 0) ) ? m_pen : ((m_owner != null) ? m_owner.Pen : LevelCollection.m_defaultPen);
+				return (m_pen != null) ? m_pen : ((m_owner != null) ? m_owner.Pen : LevelCollection.m_defaultPen);
 			}
 		}
 
