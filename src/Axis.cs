@@ -115,7 +115,7 @@ namespace Renvaren.UICharts
 					{
 						m_pen = new Pen(m_defaultPen.Color);
 					}
-					m_pen.Width = (float)value;
+					m_pen.Width = value;
 					m_axis.OnPropertyChanged(PropertyChangedFlags.ViewChange, "LevelCollection.Width");
 				}
 			}

@@ -399,7 +399,7 @@ namespace Renvaren.UICharts
 			// do some labels
 			if (m_gridWidth > 0 && m_gridHelper.Length > 0)
 			{
-				UIChart chart = (UIChart)m_axis.m_chart;
+				UIChart chart = m_axis.m_chart;
 				SolidBrush foreBrush = labels.m_foreBrush != null ? labels.m_foreBrush : chart.ActualDrawObjects.ForeBrush;
 
 
@@ -568,7 +568,7 @@ namespace Renvaren.UICharts
 						using (SolidBrush highlightBackBrush = new SolidBrush(backCol.A == 0 ? o2.Color : backCol))
 						{
 							g.FillRectangle(highlightBackBrush, new Rectangle(x - labels.m_highlightTextHPadding, yy,
-								 (int)(m2 + 2 * labels.m_highlightTextHPadding),
+								 m2 + 2 * labels.m_highlightTextHPadding,
 								 (int)(size.Height + 0.999) + 2 * labels.m_highlightTextVPadding));
 						}
 					}
@@ -695,7 +695,7 @@ namespace Renvaren.UICharts
 				{
 					Rectangle rect = new Rectangle(curPosition, y, m_labelSize, m_labelFontH);
 
-					UIChart chart = (UIChart)m_axis.m_chart;
+					UIChart chart = m_axis.m_chart;
 					SolidBrush foreBrush = labels.m_foreBrush != null ? labels.m_foreBrush : chart.ActualDrawObjects.ForeBrush;
 
 					format.Alignment = alignment;

@@ -165,7 +165,7 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>Gets or sets the fixed format of the labels; null lets the axis calculate it.</summary>
-		[XmlAttribute, DefaultValue((string)null)]
+		[XmlAttribute, DefaultValue(null)]
 		public string StringFormat
 		{
 			get { return m_stringFormat; }

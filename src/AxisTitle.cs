@@ -33,7 +33,7 @@ namespace Renvaren.UICharts
 
 		#region Properties
 		/// <summary>Gets or sets the title text.</summary>
-		[XmlAttribute, DefaultValue((string)null)]
+		[XmlAttribute, DefaultValue(null)]
 		public string Text
 		{
 			get { return m_text; }

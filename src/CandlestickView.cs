@@ -166,7 +166,7 @@ namespace Renvaren.UICharts
 			Graphics g = e.Graphics;
 			SeriesColor colors = m_series.m_colors;
 			m_barWidth = BarWidth;
-			m_xBarShift = (int)(((float)m_barWidth + 0.5) / 2.0);
+			m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 			if (IsLine)
 			{
 				m_pen.Color = m_series.IsSelected ? colors.SelectedColor : colors.Color;

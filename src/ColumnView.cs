@@ -369,7 +369,7 @@ public class ColumnView : SeriesView
 		int Left = q.Left;
 		int Right = q.Right;
 		m_barWidth = BarWidth;
-		m_xBarShift = (int)(((float)m_barWidth + 0.5) / 2.0);
+		m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 		if (r.m_min < 0.0 && r.m_max > 0.0) {
 			m_y0 = m_Y.ToPixelPosition(0.0);
 		} else if (r.m_max <= 0.0) {
@@ -470,9 +470,9 @@ public class ColumnView : SeriesView
 	/// </summary>
 	private void DrawSolidBars(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
 		if (h > 0) {
-			g.Graphics.FillRectangle((Brush)(bSelected ? m_actSelBrush : m_actBrush), x, y, (int)m_barWidth, (int)h);
+			g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
 		} else if (h < 0) {
-			g.Graphics.FillRectangle((Brush)(bSelected ? m_actSelBrush : m_actBrush), x, m_y0, (int)m_barWidth, (int)(-h));
+			g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, m_y0, m_barWidth, -h);
 		}
 	}
 
@@ -480,22 +480,22 @@ public class ColumnView : SeriesView
 	/// Draw column using cheap solid brush to improve performance in case of small bars.
 	/// </summary>
 	private void DrawSolidBars1(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
-		g.Graphics.FillRectangle((Brush)(bSelected ? m_actSelBrush : m_actBrush), x, y, (int)m_barWidth, (int)h);
+		g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
 	}
 
 	private void DrawBrushBars(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
 		UIBrush br = bSelected ? m_actSelUIBrush : m_actUIBrush;
 		if (h > 0) {
-			br.Draw(g, new Rectangle(x, y, (int)m_barWidth, (int)h));
+			br.Draw(g, new Rectangle(x, y, m_barWidth, h));
 		} else if (h < 0) {
-			br.Draw(g, new Rectangle(x, (int)m_y0, (int)m_barWidth, (int)(-h)));
+			br.Draw(g, new Rectangle(x, m_y0, m_barWidth, -h));
 		}
 	}
 
 	private void DrawBrushBars1(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
 		if (h > 0) {
 			UIBrush br = bSelected ? m_actSelUIBrush : m_actUIBrush;
-			br.Draw(g, new Rectangle(x, y, (int)m_barWidth, (int)h));
+			br.Draw(g, new Rectangle(x, y, m_barWidth, h));
 		}
 	}
 

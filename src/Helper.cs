@@ -70,7 +70,7 @@ namespace Renvaren.UICharts
 
 		private static double ToSeconds(DateTime date)
 		{
-			return (double)(date.Ticks / TimeSpan.TicksPerSecond);
+			return date.Ticks / TimeSpan.TicksPerSecond;
 		}
 
 		private static double Nearest(DateTime date, DateTime start, DateTime next)

@@ -88,7 +88,7 @@ namespace Renvaren.UICharts
 		/// <summary>Gets or sets the item at the index: the value, or the index when the series has no data.</summary>
 		public virtual object this[int index]
 		{
-			get { return m_values != null ? m_values[index] : (object)(double)index; }
+			get { return m_values != null ? m_values[index] : (double)index; }
 			set
 			{
 				m_values[index] = value;

@@ -104,13 +104,13 @@ public class StackedBarView : ColumnView {
 		int x = Left;
 		int idxSelection = GetViewSelection();
 
-		maxY = (int)m_Y.ToPixelPosition(0.0);
+		maxY = m_Y.ToPixelPosition(0.0);
 		if (maxY > chartArea.Bottom) {
 			maxY = chartArea.Bottom;
 		}
 
 		m_barWidth = BarWidth;
-		m_xBarShift = (int)(((float)m_barWidth + 0.5) / 2.0);
+		m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 
 		InitBrushes(e, m_seriesGroup, m_barWidth);
 
@@ -140,7 +140,7 @@ public class StackedBarView : ColumnView {
 				{
 					double d = m_seriesGroup[j].ToDouble(m_index);
 					sum += d < 0 ? -d : d;
-					int y = (int)m_Y.ToPixelPosition(sum * scale);
+					int y = m_Y.ToPixelPosition(sum * scale);
 					if (y < m_y0) {
 						m_barFunctions[j].Invoke(e, x, y, m_y0 - y, bSelected);
 						m_y0 = y;

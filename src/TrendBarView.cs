@@ -28,7 +28,7 @@ namespace Renvaren.UICharts
 				return;
 			}
 			m_barWidth = BarWidth;
-			m_xBarShift = (int)(((float)m_barWidth + 0.5) / 2.0);
+			m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 			m_y0 = chartArea.Bottom;
 			DrawBarFunc = GetDelegate(e.AxisY.VisibleRange);
 			int idxSelection = GetViewSelection();

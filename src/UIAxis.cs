@@ -1399,11 +1399,11 @@ namespace Renvaren.UICharts
 			int maxPointSpacing = (int)(newZoomFactor * m_pointSpacing + 0.5);
 			if (maxPointSpacing > 1)
 			{
-				newZoomFactor = (double)maxPointSpacing/(double)m_pointSpacing;
+				newZoomFactor = maxPointSpacing/(double)m_pointSpacing;
 				if (m_zoomFactor == newZoomFactor)
 				{
 					maxPointSpacing++;
-					newZoomFactor =(double)maxPointSpacing/(double)m_pointSpacing;
+					newZoomFactor = maxPointSpacing/(double)m_pointSpacing;
 				}
 				if (newZoomFactor > m_maxZoomInFactor)//limit max zoom
 					newZoomFactor = m_maxZoomInFactor;
@@ -1439,11 +1439,11 @@ namespace Renvaren.UICharts
 				int maxPointSpacing = (int)(newZoomFactor * m_pointSpacing + 0.5);
 				if (maxPointSpacing > 1)
 				{
-					newZoomFactor = (double)maxPointSpacing/(double)m_pointSpacing;
+					newZoomFactor = maxPointSpacing/(double)m_pointSpacing;
 					if (m_zoomFactor == newZoomFactor)
 					{
 						maxPointSpacing--;
-                        newZoomFactor = (double)maxPointSpacing / (double)m_pointSpacing;
+                        newZoomFactor = maxPointSpacing / (double)m_pointSpacing;
 					}
 				}
 				if (newZoomFactor < m_minZoomOutFactor)//limit min zoom
@@ -2268,7 +2268,7 @@ namespace Renvaren.UICharts
 				}
 				else if (m_overhangType == OverhangType.PercentageOfRange)
 				{
-					overhang = totalRange.Range * ((double)m_autoRangeOverhang / 100);
+					overhang = totalRange.Range * (m_autoRangeOverhang / 100);
 				}
 				else
 					overhang = m_autoRangeOverhang * m_measurementUnit;
@@ -2433,7 +2433,7 @@ namespace Renvaren.UICharts
 			ulong units = (ulong)(totalRange / measurementUnit);
 			if ((measurementUnit * units + measurementUnit/2) < totalRange || units == 0)
 				units++;
-			return (double)indexRange / (double)units / m_pointSpacing;
+			return indexRange / (double)units / m_pointSpacing;
 		}
 
 		/// <summary>
@@ -2464,7 +2464,7 @@ namespace Renvaren.UICharts
 					units++;
 				if ((measurementUnit * units + measurementUnit/2) < totalRange || units == 0)
 					units++;
-				rez = (double)indexRange / (double)units / m_pointSpacing;
+				rez = indexRange / (double)units / m_pointSpacing;
 				iZoomFactor = (int)(rez * m_pointSpacing + 0.5);
 			}
 			else
@@ -2474,13 +2474,13 @@ namespace Renvaren.UICharts
 				iZoomFactor = (int)(rez * m_pointSpacing + 0.5);
 				if (iZoomFactor > 1)
 				{
-					rez = (double)iZoomFactor / (double)m_pointSpacing;
+					rez = iZoomFactor / (double)m_pointSpacing;
 					iZoomFactor = (int)(rez * m_pointSpacing);
 				}
 			}
 
 			if (m_maxPointSpacing > 0 && iZoomFactor > m_maxPointSpacing)
-				return (double)m_maxPointSpacing / (double)m_pointSpacing;
+				return m_maxPointSpacing / (double)m_pointSpacing;
 
 			return rez;
 		}

@@ -436,7 +436,7 @@ namespace Renvaren.UICharts
 		internal override void SetDefaultAppearance(UIElementAppearance appearance, UIStyle style)
 		{
 			m_padding = new Renvaren.UIElements.Thickness(5);
-			style.UIBaseAppearance.Set((object)style.DefaultColors.Window, Color.Transparent, style.DefaultColors.WindowText, 0);
+			style.UIBaseAppearance.Set(style.DefaultColors.Window, Color.Transparent, style.DefaultColors.WindowText, 0);
 		}
 	}
 }

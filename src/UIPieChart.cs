@@ -212,7 +212,7 @@ namespace Renvaren.UICharts
 
 		public void Draw(UIPaintEventArgs e, TableSeries dataTable, Point center, Pen borderPen, int R, int R0, int selectionShift, PieDrawLabels drawLabels, PointDisplayType labelDisplay)
 		{
-			Graphics gr = ((PaintEventArgs)e).Graphics;
+			Graphics gr = e.Graphics;
 			bool circleSelected = m_dataTableRow == dataTable.SelectedIndex;
 			bool hasSelected = dataTable.HasSelectedSeries;
 			int len = Count;
