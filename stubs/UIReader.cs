@@ -196,7 +196,6 @@ namespace Renvaren.UIElements
 				m_reader.Skip();
 				return;
 			}
-			bool isEmpty = m_reader.IsEmptyElement;
 			using (XmlReader subtree = m_reader.ReadSubtree())
 			{
 				subtree.MoveToContent();

@@ -90,7 +90,7 @@ namespace Renvaren.UICharts.Tests
 			Assert.Equal(c.View.PointSpacingCenterOffsetX, d.View.PointSpacingCenterOffsetX);
 		}
 
-		private class SortedSeries : NumericSeries
+		private class SortableSeries : NumericSeries
 		{
 			public void Sort()
 			{
@@ -101,7 +101,7 @@ namespace Renvaren.UICharts.Tests
 		[Fact]
 		public void ValuesOfAnyNumericListSort()
 		{
-			SortedSeries series = new SortedSeries();
+			SortableSeries series = new SortableSeries();
 			int[] integers = { 3, 1, 2 };
 			series.ValueList = integers;
 			series.Sort();

@@ -13,7 +13,7 @@ namespace Renvaren.UICharts.Tests
 	///</summary>
 	public class XmlSerializationTests
 	{
-		#region The job
+		#region Round trips
 
 		[Fact]
 		public void AxisSettingsComeBackInAnotherChart()
@@ -81,7 +81,7 @@ namespace Renvaren.UICharts.Tests
 
 		#endregion
 
-		#region The rules
+		#region What is written
 
 		[Fact]
 		public void DefaultValuesAreNotWritten()
