@@ -19,7 +19,7 @@ namespace Renvaren.UICharts
 		/// 	<item>2 - validate months</item>
 		/// </list>
 		/// </summary>
-		private short m_bValidateDate;
+		private short m_validateDate;
 
 		/// <summary>
 		/// Reference to axis for which grids was calculated
@@ -87,7 +87,7 @@ namespace Renvaren.UICharts
 		/// </summary>
 		/// <param name="g">Graphics context to draw</param>
 		/// <param name="axis">Reference to axis whic gris are calulated</param>
-		public AxisGridHelper(Graphics g, UIAxis axis, int m_chartPixelSize)
+		public AxisGridHelper(Graphics g, UIAxis axis, int chartPixelSize)
 		{
 			ScaleType type = axis.ScaleType;
 			ValueRange range = axis.VisibleRange;
@@ -114,11 +114,11 @@ namespace Renvaren.UICharts
 			}
 			m_gridWidth = (int)(scale * m_gridStep);
 
-			int idx;
+			int gridCount;
 			long currentGrid;
 			if (type == ScaleType.DateTime)
 			{
-				if (m_gridStep == 604800.0)
+				if (m_gridStep == (double)DateTimeMeasurementUnit.Week)
 				{
 					m_firstGrid = Helper.AlignByWeeks(axis.DateTimeOptions.StartWeekDay, min);
 				}
@@ -127,14 +127,14 @@ namespace Renvaren.UICharts
 					currentGrid = (long)(min / m_gridStep);
 					m_firstGrid = currentGrid * m_gridStep;
 
-					if (m_gridStep >= 31557600.0)
+					if (m_gridStep >= (double)DateTimeMeasurementUnit.Year)
 					{
-						m_bValidateDate = 1;
+						m_validateDate = 1;
 						m_firstGrid = Helper.AlignByYears(m_firstGrid);
 					}
-					else if (m_gridStep >= 2628000.0)
+					else if (m_gridStep >= (double)DateTimeMeasurementUnit.Month)
 					{
-						m_bValidateDate = 2;
+						m_validateDate = 2;
 						m_firstGrid = Helper.AlignByMonths(m_firstGrid);
 					}
 				}
@@ -144,29 +144,29 @@ namespace Renvaren.UICharts
 				// to ensure that 0 will be on grid
 				if (range.m_min < 0 && range.m_max > 0)
 				{
-					int min0 = (int)(range.m_min / m_gridStep);
-					int max0 = (int)(range.m_max / m_gridStep);
+					int minGridIdx = (int)(range.m_min / m_gridStep);
+					int maxGridIdx = (int)(range.m_max / m_gridStep);
 
-					if (min0 * m_gridStep > range.m_min)
-						min0--;
-					if (max0 * m_gridStep < range.m_max)
-						max0++;
+					if (minGridIdx * m_gridStep > range.m_min)
+						minGridIdx--;
+					if (maxGridIdx * m_gridStep < range.m_max)
+						maxGridIdx++;
 
 					// grid count
-					idx = 1 - min0 + max0;
+					gridCount = 1 - minGridIdx + maxGridIdx;
 					// helpers check
-					if (m_gridHelper.Length != idx)
-						ArrayEx.Resize<GridHelper>(ref m_gridHelper, idx);
+					if (m_gridHelper.Length != gridCount)
+						ArrayEx.Resize<GridHelper>(ref m_gridHelper, gridCount);
 					// more work - will be grids 0, step, 2*step etc.
 					// set values
 					if(range == totalRange)
 					{
 						int i = 0, j;
-						j = min0 + 1;
+						j = minGridIdx + 1;
 						m_firstGrid = range.m_min;
 						m_firstGridIdx = 0;                
 						m_gridHelper[i++] = new GridHelper(axis, m_firstGrid);
-						while (j < max0)
+						while (j < maxGridIdx)
 						{
 							m_gridHelper[i++] = new GridHelper(axis, m_gridStep * j++);
 						}
@@ -174,10 +174,10 @@ namespace Renvaren.UICharts
 					}
 					else
 					{
-						for (int i = min0, j = 0; i <= max0; i++, j++)
+						for (int i = minGridIdx, j = 0; i <= maxGridIdx; i++, j++)
 							m_gridHelper[j] = new GridHelper(axis, m_gridStep * i);
 						// now calculate first grid
-						m_firstGrid = min0 * m_gridStep;
+						m_firstGrid = minGridIdx * m_gridStep;
 						m_firstGridIdx = (int)((m_firstGrid - totalRange.Min) / m_gridStep);
 					}
 
@@ -199,17 +199,17 @@ namespace Renvaren.UICharts
 					m_firstGrid += m_gridStep;
 			}
 
-			if (m_bValidateDate > 0)
+			if (m_validateDate > 0)
 				m_firstGrid = ValidateGrid(m_firstGrid);
 
 			// grids count
-			idx = 3 + (int)(m_chartPixelSize/(m_gridStep*scale));
+			gridCount = 3 + (int)(chartPixelSize/(m_gridStep*scale));
 
-			if (idx < 0)
-				idx = 0;
+			if (gridCount < 0)
+				gridCount = 0;
 			// helpers check
-			if (m_gridHelper.Length != idx)
-				ArrayEx.Resize<GridHelper>(ref m_gridHelper, idx);
+			if (m_gridHelper.Length != gridCount)
+				ArrayEx.Resize<GridHelper>(ref m_gridHelper, gridCount);
 				
 			// all limits
 			double totalMin = totalRange.Min;
@@ -220,11 +220,11 @@ namespace Renvaren.UICharts
 
 			double grid = m_firstGrid;
 			// set values
-			for (int i = 0; i < idx; i++)
+			for (int i = 0; i < gridCount; i++)
 			{
 				m_gridHelper[i] = new GridHelper(axis, grid);
 				grid += m_gridStep;
-				if (m_bValidateDate > 0)
+				if (m_validateDate > 0)
 					grid = ValidateGrid(grid);
             }
 			m_firstGridIdx = (int)((m_firstGrid - totalMin) / m_gridStep);
@@ -247,17 +247,17 @@ namespace Renvaren.UICharts
 			ValueRange totalRange = axis.TotalRange;
 			double gridSpacing = axis.ActualGridSpacing;
 
-			int idx = m_gridHelper.Length;
+			int gridCount = m_gridHelper.Length;
 
-			if (axis.ScaleType == ScaleType.DateTime && 3 * gridSpacing < 86400.0
-				 && totalRange.Range > 86400.0)
+			if (axis.ScaleType == ScaleType.DateTime && 3 * gridSpacing < (double)DateTimeMeasurementUnit.Day
+				 && totalRange.Range > (double)DateTimeMeasurementUnit.Day)
 			{
 				string timeFormat = StringEx.Contains(m_actualLabelFormat, "ss") ? "HH:mm:ss" : "HH:mm";
-				uint curIdx = (uint)(m_gridHelper[0].Value / 86400.0);
+				uint curIdx = (uint)(m_gridHelper[0].Value / (double)DateTimeMeasurementUnit.Day);
 				m_actualLabelFormat = "dd.MM.yyyy";
-				for (int i = 0; i < idx; i++)
+				for (int i = 0; i < gridCount; i++)
 				{
-					uint newIdx = (uint)(m_gridHelper[i].Value / 86400.0);
+					uint newIdx = (uint)(m_gridHelper[i].Value / (double)DateTimeMeasurementUnit.Day);
 					if (newIdx == curIdx)
 						m_gridHelper[i].SetText(g, m_series, m_labelFont, timeFormat);
 					else
@@ -269,41 +269,40 @@ namespace Renvaren.UICharts
 			}
 			else
 			{
-				for (int i = idx - 1; i >= 0; i--)
+				for (int i = gridCount - 1; i >= 0; i--)
 					m_gridHelper[i].SetText(g, m_series, m_labelFont, m_actualLabelFormat);
 			}
 
 			if (!m_axis.IsArgumentAxis)
 			{
-				string min, max;
+				string minText, maxText;
 				if (m_series != null)
 				{
-					min = m_series.GetText(m_axis.TotalRange.m_min, m_actualLabelFormat);
-					max = m_series.GetText(m_axis.TotalRange.m_max, m_actualLabelFormat);
+					minText = m_series.GetText(m_axis.TotalRange.m_min, m_actualLabelFormat);
+					maxText = m_series.GetText(m_axis.TotalRange.m_max, m_actualLabelFormat);
 				}
 				else
 				{
-					min = m_axis.TotalRange.m_min.ToString();
-					max = m_axis.TotalRange.m_max.ToString();
+					minText = m_axis.TotalRange.m_min.ToString();
+					maxText = m_axis.TotalRange.m_max.ToString();
 				}
 
-				SizeF sz = g.MeasureString(min, m_labelFont);
-				int i = (int)(sz.Width + 0.999);
+				int labelWidth = (int)(g.MeasureString(minText, m_labelFont).Width + 0.999);
 
-				if (m_labelSize < i)
-					m_labelSize = i;
+				if (m_labelSize < labelWidth)
+					m_labelSize = labelWidth;
 
-				i = (int)(g.MeasureString(max, m_labelFont).Width + 0.999);
+				labelWidth = (int)(g.MeasureString(maxText, m_labelFont).Width + 0.999);
 
-				if (m_labelSize < i)
-					m_labelSize = i;
+				if (m_labelSize < labelWidth)
+					m_labelSize = labelWidth;
 
 				int j = 0;
-				for (; m_gridHelper != null && j < idx; j++)
+				for (; m_gridHelper != null && j < gridCount; j++)
 				{
-					i = m_gridHelper[j].LabelSize.Width;
-					if (m_labelSize < i)
-						m_labelSize = i;
+					labelWidth = m_gridHelper[j].LabelSize.Width;
+					if (m_labelSize < labelWidth)
+						m_labelSize = labelWidth;
 				}
 			}
 			else
@@ -317,9 +316,9 @@ namespace Renvaren.UICharts
 		/// <returns>Grid validated</returns>
 		private double ValidateGrid(double currentGrid)
 		{
-			if (m_bValidateDate == 1)
+			if (m_validateDate == 1)
 				return Helper.AlignByYears(currentGrid);
-			else if (m_bValidateDate == 2)
+			else if (m_validateDate == 2)
 				return Helper.AlignByMonths(currentGrid);
 
 			return currentGrid;
@@ -332,7 +331,7 @@ namespace Renvaren.UICharts
 		/// <returns>Value as string</returns>
 		public string ValueToString(double value)
 		{
-			if (m_bValidateDate > 0)
+			if (m_validateDate > 0)
 				value = ValidateGrid(value);
 
 			if (m_series == null || m_series.m_count <= 0)
@@ -349,7 +348,7 @@ namespace Renvaren.UICharts
 		public string GridIndexToString(int idx)
 		{
 			double value = m_firstGrid + m_gridStep * idx;
-			if (m_bValidateDate > 0)
+			if (m_validateDate > 0)
 				value = ValidateGrid(value);
 
 			if (m_series == null || m_series.m_count <= 0)
@@ -406,33 +405,33 @@ namespace Renvaren.UICharts
 				AxisLabelPosition position = labels.Position;
 
 				int gridsCount = m_gridHelper.Length;
-				int i = 0, j=0;
+				int i = 0, labelWidth=0;
 				int x;
 				int currentGridIdx = m_firstGridIdx;
 				int step = labels.Step;
-				int sizeMinus2Units = 0;
+				int betweenTickmarksWidth = 0;
 
 				if (position == AxisLabelPosition.BetweenTickmarks)
 				{
-					sizeMinus2Units = m_gridWidth;
+					betweenTickmarksWidth = m_gridWidth;
 				}
 
 				SizeF maxTextSize = g.MeasureString(GridIndexToString(0), m_labelFont);
 				int maxTextwidth = (int)(maxTextSize.Width + 0.999);
-				int tempwidth = (int)(g.MeasureString(GridIndexToString(m_gridHelper.Length), m_labelFont).Width + 0.999);
-				if (tempwidth > maxTextwidth)
-					maxTextwidth = tempwidth;
+				int lastTextWidth = (int)(g.MeasureString(GridIndexToString(m_gridHelper.Length), m_labelFont).Width + 0.999);
+				if (lastTextWidth > maxTextwidth)
+					maxTextwidth = lastTextWidth;
 				if (step * m_gridWidth < maxTextwidth + 5)
 					step = (2 * maxTextwidth+1) / m_gridWidth;
 
 				while (i < gridsCount)
 				{
-					j = m_gridHelper[i].LabelSize.Width;
+					labelWidth = m_gridHelper[i].LabelSize.Width;
 					x = m_gridHelper[i].Position;
 
 					if (position == AxisLabelPosition.OnTickmarkCenter)
 					{
-						if (x + j/2 <= left)
+						if (x + labelWidth/2 <= left)
 						{
 							i++;
 							currentGridIdx++;
@@ -441,7 +440,7 @@ namespace Renvaren.UICharts
 					}
 					else if (position == AxisLabelPosition.BetweenTickmarks)
 					{
-						if (x + sizeMinus2Units <= left)
+						if (x + betweenTickmarksWidth <= left)
 						{
 							i++;
 							currentGridIdx++;
@@ -450,7 +449,7 @@ namespace Renvaren.UICharts
 					}
 					else
 					{
-						if (x + j <= left)
+						if (x + labelWidth <= left)
 						{
 							i++;
 							currentGridIdx++;
@@ -466,14 +465,14 @@ namespace Renvaren.UICharts
 					&& m_gridHelper[0].Value == m_axis.VisibleRange.m_min)
 					|| m_gridHelper[0].Value == m_axis.TotalRange.m_min))
 				{
-					j = m_gridHelper[0].LabelSize.Width;
+					labelWidth = m_gridHelper[0].LabelSize.Width;
 					x = m_gridHelper[0].Position;
 					if (position == AxisLabelPosition.OnTickmarkCenter)
-						x -= j / 2;
+						x -= labelWidth / 2;
 					else if (position == AxisLabelPosition.BetweenTickmarks)
-						x += (sizeMinus2Units - j) / 2;
+						x += (betweenTickmarksWidth - labelWidth) / 2;
 
-					if (x + j < left)
+					if (x + labelWidth < left)
 						x = left;
 					g.DrawString(m_gridHelper[0].Label, m_labelFont, foreBrush, x, labelPosY);
 					i++;
@@ -485,15 +484,15 @@ namespace Renvaren.UICharts
 					&& m_gridHelper[gridsCount - 1].Value == m_axis.VisibleRange.m_max)
 					|| m_gridHelper[gridsCount - 1].Value == m_axis.TotalRange.m_max))
 				{
-					j = m_gridHelper[gridsCount - 1].LabelSize.Width;
+					labelWidth = m_gridHelper[gridsCount - 1].LabelSize.Width;
 					x = m_gridHelper[gridsCount - 1].Position;
 					if (position == AxisLabelPosition.OnTickmarkCenter)
-						x -= j / 2;
+						x -= labelWidth / 2;
 					else if (position == AxisLabelPosition.BetweenTickmarks)
-						x += (sizeMinus2Units - j) / 2;
+						x += (betweenTickmarksWidth - labelWidth) / 2;
 
-					if (x + j > right)
-						x = right - j;
+					if (x + labelWidth > right)
+						x = right - labelWidth;
 					g.DrawString(m_gridHelper[gridsCount - 1].Label, m_labelFont, foreBrush, x, labelPosY);
 					gridsCount--;
 				}
@@ -524,7 +523,7 @@ namespace Renvaren.UICharts
 						if (currentGridIdx % step == 0)
 						{
 							x = m_gridHelper[i].Position;
-							x += (sizeMinus2Units - m_gridHelper[i].LabelSize.Width) / 2;
+							x += (betweenTickmarksWidth - m_gridHelper[i].LabelSize.Width) / 2;
 
 							if (x > right)
 								break;
@@ -549,13 +548,13 @@ namespace Renvaren.UICharts
 
 				if ((x = m_axis.CrossValueHighlightPos()) >= 0)
 				{
-					CrossLines o2 = chart.CrossLines;
-					string xt2 = ValueToString(m_axis.CrossLineValue);
-					SizeF size = g.MeasureString(xt2, m_labelFont);
+					CrossLines crossLines = chart.CrossLines;
+					string crossValueText = ValueToString(m_axis.CrossLineValue);
+					SizeF size = g.MeasureString(crossValueText, m_labelFont);
 					Color backCol = labels.HighlightBackColor;
 					Color foreCol = labels.HighlightForeColor;
-					int m2 = (int)(size.Width + 0.999);
-					x -= m2 / 2;
+					int textWidth = (int)(size.Width + 0.999);
+					x -= textWidth / 2;
 				
 					int yy = labelPosY - labels.m_highlightTextVPadding;
 					if (labelPosY >= bottom && yy < bottom)
@@ -565,10 +564,10 @@ namespace Renvaren.UICharts
 
 					if (labels.HighlightBackColor != Color.Transparent)
 					{
-						using (SolidBrush highlightBackBrush = new SolidBrush(backCol.A == 0 ? o2.Color : backCol))
+						using (SolidBrush highlightBackBrush = new SolidBrush(backCol.A == 0 ? crossLines.Color : backCol))
 						{
 							g.FillRectangle(highlightBackBrush, new Rectangle(x - labels.m_highlightTextHPadding, yy,
-								 m2 + 2 * labels.m_highlightTextHPadding,
+								 textWidth + 2 * labels.m_highlightTextHPadding,
 								 (int)(size.Height + 0.999) + 2 * labels.m_highlightTextVPadding));
 						}
 					}
@@ -577,12 +576,12 @@ namespace Renvaren.UICharts
 					{
 						if (foreCol.A == 0)
 						{
-							g.DrawString(xt2, m_labelFont, foreBrush, x, labelPosY);
+							g.DrawString(crossValueText, m_labelFont, foreBrush, x, labelPosY);
 						}
 						else
 						{
 							SolidBrush hlabelBrush = new SolidBrush(foreCol);
-							g.DrawString(xt2, m_labelFont, hlabelBrush, x, labelPosY);
+							g.DrawString(crossValueText, m_labelFont, hlabelBrush, x, labelPosY);
 							hlabelBrush.Dispose();
 						}
 					}
@@ -666,24 +665,24 @@ namespace Renvaren.UICharts
 				int i = 0;
 				int y = 0;
 
-				int param = m_labelFontH/2;
+				int halfFontHeight = m_labelFontH/2;
 
 				int halfLabelPixelSize = 0;
 				int currentGridIdx = m_firstGridIdx;
 				int step = labels.Step;
 
-				top -= param;
-				bottom += param;
+				top -= halfFontHeight;
+				bottom += halfFontHeight;
 
 				if (position == AxisLabelPosition.OnTickmarkCenter)
-					halfLabelPixelSize = param;
+					halfLabelPixelSize = halfFontHeight;
 				else if (position == AxisLabelPosition.BetweenTickmarks)
-					halfLabelPixelSize = (m_gridWidth - m_labelFontH) / 2 + param - m_labelFontH / 8;
+					halfLabelPixelSize = (m_gridWidth - m_labelFontH) / 2 + halfFontHeight - m_labelFontH / 8;
 				else
 					halfLabelPixelSize = m_labelFontH - m_labelFontH / 8;
 
-				if (step * m_gridWidth < param)
-					step = (2 * param+1) / m_gridWidth;
+				if (step * m_gridWidth < halfFontHeight)
+					step = (2 * halfFontHeight+1) / m_gridWidth;
 
 				while (i < gridsCount && (y = m_gridHelper[i].Position) > bottom)
 				{
@@ -736,9 +735,9 @@ namespace Renvaren.UICharts
 
 					if ((y = m_axis.CrossValueHighlightPos()) >= 0)
 					{
-						CrossLines o2 = chart.CrossLines;
-						string xt2 = ValueToString(m_axis.CrossLineValue);
-						SizeF size = g.MeasureString(xt2, m_labelFont);
+						CrossLines crossLines = chart.CrossLines;
+						string crossValueText = ValueToString(m_axis.CrossLineValue);
+						SizeF size = g.MeasureString(crossValueText, m_labelFont);
 						Color backCol = labels.HighlightBackColor;
 						Color foreCol = labels.HighlightForeColor;
 						
@@ -760,7 +759,7 @@ namespace Renvaren.UICharts
 
 						if (labels.HighlightBackColor != Color.Transparent)
 						{
-							using (SolidBrush highlightBackBrush = new SolidBrush(backCol.A == 0 ? o2.LinePen.Color : backCol))
+							using (SolidBrush highlightBackBrush = new SolidBrush(backCol.A == 0 ? crossLines.LinePen.Color : backCol))
 							{
 								g.FillRectangle(highlightBackBrush, new Rectangle(xx, y - labels.m_highlightTextVPadding,
 									 ww, (int)(size.Height + 0.999) + 2 * labels.m_highlightTextVPadding));
@@ -771,13 +770,13 @@ namespace Renvaren.UICharts
 						{
 							if (foreCol.A == 0)
 							{
-								g.DrawString(xt2, m_labelFont, foreBrush, new Rectangle(curPosition, y, m_labelSize, m_labelFontH), format);
+								g.DrawString(crossValueText, m_labelFont, foreBrush, new Rectangle(curPosition, y, m_labelSize, m_labelFontH), format);
 							}
 							else
 							{
 								using (SolidBrush highlightLabelBrush = new SolidBrush(foreCol))
 								{
-									g.DrawString(xt2, m_labelFont, highlightLabelBrush, new Rectangle(curPosition, y, m_labelSize, m_labelFontH), format);
+									g.DrawString(crossValueText, m_labelFont, highlightLabelBrush, new Rectangle(curPosition, y, m_labelSize, m_labelFontH), format);
 								}
 							}
 						}
