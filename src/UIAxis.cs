@@ -480,41 +480,41 @@ namespace Renvaren.UICharts
 		internal double CalculateActualGridSpacing(ValueRange tRange)
 		{
 			ScaleType scaleType = this.ScaleType;
-			double rez;
+			double gridSpacing;
 
 			double zoomFactor = GetActualZoom(tRange);
 			m_tickmarkSpacing  = zoomFactor * m_pointSpacing;
 
 			if (scaleType == ScaleType.Numeric)
-				rez = CalculateNumericGridSpacing();
+				gridSpacing = CalculateNumericGridSpacing();
 			else
 			if (scaleType == ScaleType.DateTime)
-				rez = CalculateDateTimeGridSpacing();
+				gridSpacing = CalculateDateTimeGridSpacing();
 			else
 			{
-				rez = m_gridSpacing;
-				if (rez <= 0)
+				gridSpacing = m_gridSpacing;
+				if (gridSpacing <= 0)
 				{
 					if (m_tickmarks.m_minorCount <= 1)
-						rez = 1;
+						gridSpacing = 1;
 					else
 					{
 						//find number of unit between grid lines to make approximately 50px spacing
 						int unitNum = (int)(50.5/m_tickmarkSpacing);
 						unitNum = unitNum/m_tickmarks.m_minorCount;
-						rez = unitNum*m_tickmarks.m_minorCount;
-						if (rez <= 0)
-							rez = m_tickmarks.m_minorCount;
+						gridSpacing = unitNum*m_tickmarks.m_minorCount;
+						if (gridSpacing <= 0)
+							gridSpacing = m_tickmarks.m_minorCount;
 					}
 				}
 			}
 			
-			if (rez != m_actualGridSpacing)
+			if (gridSpacing != m_actualGridSpacing)
 			{
-				m_actualGridSpacing = rez;
+				m_actualGridSpacing = gridSpacing;
 				ResetActualFormat();
 			}
-			return rez;
+			return gridSpacing;
 		}
 
 		internal void OnLayoutResumed()
@@ -576,7 +576,6 @@ namespace Renvaren.UICharts
 			{
 				#region Determine what to draw and prepare clip area
 
-				Rectangle region = e.Clip.Rectangle;
 				UIClip clip = UIClip.Empty;
 				UIClip oldClip = e.Clip;
 
@@ -691,7 +690,6 @@ namespace Renvaren.UICharts
 			{
 				#region Determine what to draw and prepare clip area
 
-				Rectangle region = e.Clip.Rectangle;
 				UIClip clip = UIClip.Empty;
 				UIClip oldClip = e.Clip;
 
@@ -823,7 +821,6 @@ namespace Renvaren.UICharts
 				#region Determine what to draw and prepare clip area
 
 				Graphics g = e.Graphics;
-				Rectangle region = e.Clip.Rectangle;
 				UIClip clip = UIClip.Empty;
 				UIClip oldClip = e.Clip;
 
@@ -881,7 +878,6 @@ namespace Renvaren.UICharts
 					tickMarkY0, tickMarkY1, Math.Max(tickmarkWidth, chartBorder) + m_sizes.ScrollerSize,
 					StringAlignment.Far); 
 
-				string title = m_title.Text;
 				if (!String.IsNullOrEmpty(m_title.Text))
 				{
 					int width = m_title.Size.Width;
@@ -932,7 +928,6 @@ namespace Renvaren.UICharts
 				#region Determine what to draw and prepare clip area
 
 				Graphics g = e.Graphics;
-				Rectangle region = e.Clip.Rectangle;
 				UIClip clip = UIClip.Empty;
 				UIClip oldClip = e.Clip;
 
@@ -1157,7 +1152,7 @@ namespace Renvaren.UICharts
 			if (ScrollerIsVisible)
 			{
 				//get mouse event
-				if (m_scroller.Bounds.Contains(e.MouseDownLocation) && m_scroller.IsHitTestVisible && m_scroller.IsHitTestVisible && m_scroller.DoMouseHandle(e))
+				if (m_scroller.Bounds.Contains(e.MouseDownLocation) && m_scroller.IsHitTestVisible && m_scroller.DoMouseHandle(e))
 					return m_scroller;
 			}
 
@@ -1184,8 +1179,8 @@ namespace Renvaren.UICharts
 		{
 			get 
 			{
-				double actualScale = MeasurementUnit;
-				return (int)((0.5 + m_totalRange.Range/actualScale)*(m_zoomFactor * m_pointSpacing));
+				double measurementUnit = MeasurementUnit;
+				return (int)((0.5 + m_totalRange.Range/measurementUnit)*(m_zoomFactor * m_pointSpacing));
 			}
 		}
 
@@ -1197,8 +1192,8 @@ namespace Renvaren.UICharts
 		{
 			get
 			{
-				double actualScale = MeasurementUnit;
-				return (int)(0.5 + m_totalRange.Range/actualScale);
+				double measurementUnit = MeasurementUnit;
+				return (int)(0.5 + m_totalRange.Range/measurementUnit);
 			}
 		}
 
@@ -1894,8 +1889,8 @@ namespace Renvaren.UICharts
 		{
 			get 
 			{
-				double actualScale = MeasurementUnit;
-				return (int)(0.5 + m_visibleRange.Range/actualScale);
+				double measurementUnit = MeasurementUnit;
+				return (int)(0.5 + m_visibleRange.Range/measurementUnit);
 			}
 		}
 
@@ -1907,8 +1902,8 @@ namespace Renvaren.UICharts
 		{
 			get
 			{
-				double actualScale = MeasurementUnit;
-				return (int)(0.5 + m_actualGridSpacing / actualScale);
+				double measurementUnit = MeasurementUnit;
+				return (int)(0.5 + m_actualGridSpacing / measurementUnit);
 			}
 		}
 
@@ -2231,31 +2226,31 @@ namespace Renvaren.UICharts
 			//align totalRange
 			if (m_overhangType == OverhangType.AlignedToGrid)
 			{
-				double gsToUnits = m_actualGridSpacing;
+				double oldGridSpacing = m_actualGridSpacing;
 				m_actualGridSpacing = CalculateActualGridSpacing(totalRange);
 
 				//optimize for no-change request
-				if (gsToUnits == 0 || gsToUnits != m_actualGridSpacing)
+				if (oldGridSpacing == 0 || oldGridSpacing != m_actualGridSpacing)
 					ResetActualFormat();
 				if (m_actualGridSpacing > 0)
 				{
-					double finalrange;
-					long ii;
+					double alignedValue;
+					long gridIndex;
 					if (!bMinIsZero)
 					{
-						ii = (long)(totalRange.m_min / m_actualGridSpacing);
-						if( (finalrange = ii * m_actualGridSpacing) > totalRange.m_min)
-							totalRange.m_min = finalrange - m_actualGridSpacing;
+						gridIndex = (long)(totalRange.m_min / m_actualGridSpacing);
+						if( (alignedValue = gridIndex * m_actualGridSpacing) > totalRange.m_min)
+							totalRange.m_min = alignedValue - m_actualGridSpacing;
 						else
-							totalRange.m_min = finalrange; 
+							totalRange.m_min = alignedValue; 
 					}
 					if (!bMaxIsZero)
 					{
-						ii = (long)(totalRange.m_max / m_actualGridSpacing);
-						if((finalrange = ii * m_actualGridSpacing) < totalRange.m_max)
-							totalRange.m_max = finalrange + m_actualGridSpacing;
+						gridIndex = (long)(totalRange.m_max / m_actualGridSpacing);
+						if((alignedValue = gridIndex * m_actualGridSpacing) < totalRange.m_max)
+							totalRange.m_max = alignedValue + m_actualGridSpacing;
 						else
-							totalRange.m_max = finalrange;
+							totalRange.m_max = alignedValue;
 					}
 				}
 			}
@@ -2351,17 +2346,17 @@ namespace Renvaren.UICharts
 
 			if (ScaleType == ScaleType.DateTime)
 			{
-				if(m_measurementUnit >= 31557600)
+				if(m_measurementUnit >= (double)DateTimeMeasurementUnit.Year)
 				{
 					totalRange.m_min = Helper.AlignByYears(totalRange.m_min);
 					totalRange.m_max = Helper.AlignByYears(totalRange.m_max);
 				}
-				else if(m_measurementUnit >= 2628000)
+				else if(m_measurementUnit >= (double)DateTimeMeasurementUnit.Month)
 				{
 					totalRange.m_min = Helper.AlignByMonths(totalRange.m_min);
 					totalRange.m_max = Helper.AlignByMonths(totalRange.m_max);
 				}
-				else if(m_measurementUnit >= 7*24*3600)
+				else if(m_measurementUnit >= (double)DateTimeMeasurementUnit.Week)
 				{
 					totalRange.m_min = Helper.AlignByWeeks(m_dateTimeOptions.StartWeekDay, totalRange.m_min);
 					totalRange.m_max = Helper.AlignByWeeks(m_dateTimeOptions.StartWeekDay, totalRange.m_max);
@@ -2444,8 +2439,8 @@ namespace Renvaren.UICharts
 		/// </remarks>
 		private double GetActualZoom(ValueRange totalValueRange) 
 		{
-			double rez;
-			int iZoomFactor;
+			double zoomFactor;
+			int iPointSpacing;
 
 			if ((m_flags & AxisInternalFlags.ZoomToFit) != 0 || m_zoomFactor <= 0)
 			{
@@ -2464,37 +2459,37 @@ namespace Renvaren.UICharts
 					units++;
 				if ((measurementUnit * units + measurementUnit/2) < totalRange || units == 0)
 					units++;
-				rez = indexRange / (double)units / m_pointSpacing;
-				iZoomFactor = (int)(rez * m_pointSpacing + 0.5);
+				zoomFactor = indexRange / (double)units / m_pointSpacing;
+				iPointSpacing = (int)(zoomFactor * m_pointSpacing + 0.5);
 			}
 			else
 			{
-				rez = m_zoomFactor;
+				zoomFactor = m_zoomFactor;
 				//adjust the new value to be start-wise aligned to point spacing
-				iZoomFactor = (int)(rez * m_pointSpacing + 0.5);
-				if (iZoomFactor > 1)
+				iPointSpacing = (int)(zoomFactor * m_pointSpacing + 0.5);
+				if (iPointSpacing > 1)
 				{
-					rez = iZoomFactor / (double)m_pointSpacing;
-					iZoomFactor = (int)(rez * m_pointSpacing);
+					zoomFactor = iPointSpacing / (double)m_pointSpacing;
+					iPointSpacing = (int)(zoomFactor * m_pointSpacing);
 				}
 			}
 
-			if (m_maxPointSpacing > 0 && iZoomFactor > m_maxPointSpacing)
+			if (m_maxPointSpacing > 0 && iPointSpacing > m_maxPointSpacing)
 				return m_maxPointSpacing / (double)m_pointSpacing;
 
-			return rez;
+			return zoomFactor;
 		}
 
 		internal void SetZoom(double zoomFactor)
 		{
 			if (m_crossMousePosition >= 0 && (m_defaultFlags & AxisInternalFlags.PreferCrossVal) == AxisInternalFlags.PreferCrossVal)
 			{
-				double specVal = CrossLineValue;
+				double crossValue = CrossLineValue;
 				double range = m_visibleRange.Range;
-				if (!m_visibleRange.Contains(specVal))
+				if (!m_visibleRange.Contains(crossValue))
 					m_crossMousePosition = -1;
 				else
-					m_crossLineRelativePosition = (float)(range != 0 ? (specVal - m_visibleRange.m_min) / range : 0);
+					m_crossLineRelativePosition = (float)(range != 0 ? (crossValue - m_visibleRange.m_min) / range : 0);
 			}
 			m_zoomFactor = zoomFactor;
 			if (m_sizes.Length > 0)
@@ -2612,9 +2607,8 @@ namespace Renvaren.UICharts
 			
 			if(calculated <= 0)
 			{//automatic mode
-				int j=0; //default minor tickmarks
+				int minorCount=0; //default minor tickmarks
 				//find optimal unit from the array
-				int unitNum = m_dateTimeUnits.Length;
 
 				double unitSpace = m_tickmarkSpacing/m_measurementUnit;
 
@@ -2631,7 +2625,7 @@ namespace Renvaren.UICharts
 						if (iDateTime < m_dateTimeUnits.Length-1)
 							iDateTime++;
 						calculated = m_dateTimeUnits[iDateTime];
-						j = (int)(calculated/m_dateTimeMinors[iDateTime]);
+						minorCount = (int)(calculated/m_dateTimeMinors[iDateTime]);
 						break;
 					}
 					if (unitSpace*calculated < step)
@@ -2641,16 +2635,16 @@ namespace Renvaren.UICharts
 							iDateTime++;
 							calculated = m_dateTimeUnits[iDateTime];
 						}
-						j = (int)(calculated/m_dateTimeMinors[iDateTime]);
+						minorCount = (int)(calculated/m_dateTimeMinors[iDateTime]);
 						break;
 					}
 				}
 				if (iDateTime < 0)
 				{
 					calculated = m_dateTimeUnits[0];
-					j = 1;
+					minorCount = 1;
 				}
-				m_tickmarks.m_minorCount = j;
+				m_tickmarks.m_minorCount = minorCount;
 			}
 			return calculated;
 		}
@@ -2660,25 +2654,24 @@ namespace Renvaren.UICharts
 			// Integer spacings:
 
 			// Calculate approximate grid spacing:
-			double tmp = range/unitSize, lg, rez, gridSpacing;
+			double approxSpacing = range/unitSize, exponent, magnitude;
 
 			// Find rounded desired grid spacing:
-			lg = Math.Floor(Math.Log10(tmp));     // log10(gridSpacing)
-			rez = Math.Pow(10, lg);                  // Initial 1/10/100/...
+			exponent = Math.Floor(Math.Log10(approxSpacing));     // log10(gridSpacing)
+			magnitude = Math.Pow(10, exponent);                  // Initial 1/10/100/...
 
 			// Calculate rounded value:
-			double pom = (int)(tmp/rez + 0.5);
+			double factor = (int)(approxSpacing/magnitude + 0.5);
 
 			// Calculate "human" number:
-			if (pom > 5)
-				pom = 10;
-			else if (pom > 2)
-				pom = 5;
-			else if (pom > 1)
-				pom = 2;
+			if (factor > 5)
+				factor = 10;
+			else if (factor > 2)
+				factor = 5;
+			else if (factor > 1)
+				factor = 2;
 
-			gridSpacing = pom*rez;
-			return gridSpacing;
+			return factor*magnitude;
 		}
 
 		private bool IsDividedBy10(double value)
@@ -2698,10 +2691,6 @@ namespace Renvaren.UICharts
 			if (m_gridSpacing > 0)
 				return m_gridSpacing;
 
-			double gridSpacing = m_gridSpacing;
-
-			int decPlaces = m_numericOptions.m_gridPrecision;
-			
 			int minorCount = m_tickmarks.m_minorCount;
 			if (minorCount <= 1)
 				minorCount = 10;
@@ -2742,8 +2731,7 @@ namespace Renvaren.UICharts
 			if (calculated >= 1 || m_numericOptions.m_gridPrecision < 0)
 				m_numericOptions.m_gridPrecision = 0;
 
-			gridSpacing = calculated;
-			return gridSpacing;
+			return calculated;
 		}
 
 		/// <summary>
@@ -2994,14 +2982,14 @@ namespace Renvaren.UICharts
 
 		internal double AlignValue(double val)
 		{
-			long rez;
+			long unitCount;
 			if (m_measurementUnit > 1)
 			{
-				rez = (long)(val / m_measurementUnit);
-				return rez * m_measurementUnit;
+				unitCount = (long)(val / m_measurementUnit);
+				return unitCount * m_measurementUnit;
 			}
-			rez = (int)(val / m_measurementUnit);
-			return rez * m_measurementUnit;
+			unitCount = (int)(val / m_measurementUnit);
+			return unitCount * m_measurementUnit;
 		}
 
 		#endregion
@@ -3155,12 +3143,12 @@ namespace Renvaren.UICharts
 
 				if (axis.m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
-					int major_len = axis.m_tickmarks.m_displayType == MarksDisplay.MajorAndMinors ? axis.m_tickmarks.m_minorLength : 0;
-					major_len = Math.Max(axis.m_tickmarks.m_length, major_len) + (int)axis.m_linePen.Width;
+					int markLength = axis.m_tickmarks.m_displayType == MarksDisplay.MajorAndMinors ? axis.m_tickmarks.m_minorLength : 0;
+					markLength = Math.Max(axis.m_tickmarks.m_length, markLength) + (int)axis.m_linePen.Width;
 					if (axis.m_tickmarks.m_type == MarksType.Outside)
-						tickH = major_len;
+						tickH = markLength;
 					else if (axis.m_tickmarks.m_type == MarksType.Cross)
-						tickH = major_len / 2;
+						tickH = markLength / 2;
 					else
 						tickH = (int)axis.m_linePen.Width;
 				}
