@@ -416,9 +416,9 @@ namespace Renvaren.UICharts
 				int maxIndex = 0;
 				for (int i = Count - 1;i >= 0;i--)
 				{
-					int num = ((Series)InnerList[i]).Count;
-					if (maxIndex < num)
-						maxIndex = num;
+					int count = ((Series)InnerList[i]).Count;
+					if (maxIndex < count)
+						maxIndex = count;
 				}
 				return maxIndex;
 			}
@@ -614,8 +614,7 @@ namespace Renvaren.UICharts
 			{
 				return -1;
 			}
-			selectedIndex = selectedIndex - m_series.FirstVisibleIndex;
-			return selectedIndex;
+			return selectedIndex - m_series.FirstVisibleIndex;
 		}
 
 		public virtual Rectangle Bounds(UIChart chart, int idx, BoundsType type)
@@ -1072,51 +1071,51 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		private void DrawLink(Graphics g, int x, int y, Rectangle box, Pen m_linkPen)
+		private void DrawLink(Graphics g, int x, int y, Rectangle box, Pen linkPen)
 		{
 			if (box.X > x)
 			{
 				if (box.Bottom < y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.X, box.Bottom);
+					g.DrawLine(linkPen, x, y, box.X, box.Bottom);
 				}
 				else if (box.Y > y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.X, box.Y);
+					g.DrawLine(linkPen, x, y, box.X, box.Y);
 				}
 				else
 				{
-					g.DrawLine(m_linkPen, x, y, box.X, box.Y +  box.Height/2);
+					g.DrawLine(linkPen, x, y, box.X, box.Y +  box.Height/2);
 				}
 			}
 			else if (box.Right < x)
 			{
 				if (box.Bottom < y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.Right, box.Bottom);
+					g.DrawLine(linkPen, x, y, box.Right, box.Bottom);
 				}
 				else if (box.Y > y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.Right, box.Y);
+					g.DrawLine(linkPen, x, y, box.Right, box.Y);
 				}
 				else
 				{
-					g.DrawLine(m_linkPen, x, y, box.Right, box.Y + box.Height/2);
+					g.DrawLine(linkPen, x, y, box.Right, box.Y + box.Height/2);
 				}
 			}
 			else
 			{
 				if (box.Bottom < y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.X + box.Width/2, box.Bottom);
+					g.DrawLine(linkPen, x, y, box.X + box.Width/2, box.Bottom);
 				}
 				else if (box.Y > y)
 				{
-					g.DrawLine(m_linkPen, x, y, box.X + box.Width/2, box.Top);
+					g.DrawLine(linkPen, x, y, box.X + box.Width/2, box.Top);
 				}
 				else
 				{
-					g.DrawLine(m_linkPen, x, y, box.X + box.Width/2, box.Top + box.Height/2 );
+					g.DrawLine(linkPen, x, y, box.X + box.Width/2, box.Top + box.Height/2 );
 				}	
 			}
 		}
@@ -1129,13 +1128,13 @@ namespace Renvaren.UICharts
 		protected virtual Rectangle LabelBounds(int idx, int pointX, int pointY, int w, int h, LabelView view)
 		{
 			int yPos;
-			int tmp_x_offset = x_offset;
+			int xOffset = x_offset;
 			if (y_offset > 0)
 			{
 				yPos = pointY - y_offset - h;
 				if (yPos < m_chartArea.Top)
 				{
-					tmp_x_offset = -tmp_x_offset;
+					xOffset = -xOffset;
 					yPos = pointY + y_offset;
 				}
 			}
@@ -1144,7 +1143,7 @@ namespace Renvaren.UICharts
 				yPos = pointY - y_offset - h/2;
 				if (yPos < m_chartArea.Top)
 				{
-					tmp_x_offset = -tmp_x_offset;
+					xOffset = -xOffset;
 					yPos = pointY + y_offset + h/2;
 				}
 			}
@@ -1153,19 +1152,19 @@ namespace Renvaren.UICharts
 				yPos = pointY - y_offset;
 				if (yPos < m_chartArea.Top)
 				{
-					tmp_x_offset = -tmp_x_offset;
+					xOffset = -xOffset;
 					yPos = pointY + y_offset + h;
 				}
 			}
-			if (tmp_x_offset > 0)
+			if (xOffset > 0)
 			{
-				return new Rectangle(pointX + tmp_x_offset, yPos, w, h);
+				return new Rectangle(pointX + xOffset, yPos, w, h);
 			}
-			else if (tmp_x_offset < 0)
+			else if (xOffset < 0)
 			{
-				return new Rectangle(pointX + tmp_x_offset - w, yPos, w, h);
+				return new Rectangle(pointX + xOffset - w, yPos, w, h);
 			}
-			return new Rectangle(pointX + tmp_x_offset - w/2, yPos, w, h);
+			return new Rectangle(pointX + xOffset - w/2, yPos, w, h);
 		}
 		#endregion
 

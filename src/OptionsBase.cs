@@ -174,7 +174,7 @@ public class NumericOptions : OptionsBase {
 			return 0.01;
 		}
 		if (m_autoUnitMode) {
-			double pom;
+			double unit;
 			int sgn = 1;
 
 			if (range < 0.0) {
@@ -191,9 +191,9 @@ public class NumericOptions : OptionsBase {
 					idx++;
 				}
 				m_unitPrecision = 0;
-				pom = scale / 200.0;
-				if (pom < 1) {
-					range = pom;
+				unit = scale / 200.0;
+				if (unit < 1) {
+					range = unit;
 					while (range < 1.0) {
 						range *= 10.0;
 						m_unitPrecision++;
@@ -201,16 +201,16 @@ public class NumericOptions : OptionsBase {
 				}
 			} else {
 				double division = 1.0;
-				int st = 0;
+				int decimals = 0;
 				while (division > range) {
 					division /= 10;
-					st++;
+					decimals++;
 				}
 
-				m_unitPrecision = (st + 2);
-				pom = division / 200.0;
+				m_unitPrecision = (decimals + 2);
+				unit = division / 200.0;
 			}
-			return (pom * sgn);
+			return (unit * sgn);
 		}
 		m_unitPrecision = m_precision;
 		if (m_measurementUnit == 0.0) {

@@ -822,9 +822,7 @@ namespace Renvaren.UICharts
 
 			int nLabelHeight = Math.Max(m_axisY.m_sizes.LabelHeight, m_axisSecondaryY.m_sizes.LabelHeight);
 
-			UIAxis x = m_defaultAxisX;
-
-			m_vAxisOffset = x.m_sizes.Offsets;
+			m_vAxisOffset = m_defaultAxisX.m_sizes.Offsets;
 
 			AddTitleOffset(ref m_vAxisOffset);
 
@@ -877,9 +875,7 @@ namespace Renvaren.UICharts
 
 			int nLabelHeight = Math.Max(m_axisY.m_sizes.LabelHeight, m_axisSecondaryY.m_sizes.LabelHeight);
 
-			UIAxis x = m_defaultAxisX;
-			
-			Offsets vAxisOffset = x.m_sizes.Offsets;
+			Offsets vAxisOffset = m_defaultAxisX.m_sizes.Offsets;
 			Offsets hAxisOffset;
 
 			AddTitleOffset(ref vAxisOffset);
@@ -1003,7 +999,7 @@ namespace Renvaren.UICharts
 
 				int nSeriesCount = m_series != null ? m_series.Count : 0;
 
-				using (UIChartPaintEventArgs e2 = new UIChartPaintEventArgs(e, clipRect, this, m_axisY))
+				using (UIChartPaintEventArgs chartPaintArgs = new UIChartPaintEventArgs(e, clipRect, this, m_axisY))
 				{
 					if (chartArea.Width > 0)
 					{
@@ -1013,17 +1009,17 @@ namespace Renvaren.UICharts
 						bool bPaint = true;
 						if (PreSeriesPaint != null)
 						{
-							bPaint = !PreSeriesPaint(this, e2, chartArea, 0, spacing);
+							bPaint = !PreSeriesPaint(this, chartPaintArgs, chartArea, 0, spacing);
 						}
 
 						if (bPaint && argSeries != null && nSeriesCount > 0)
 						{
-							m_dataTable.OnPaint(e2, chartArea, 0, spacing);
+							m_dataTable.OnPaint(chartPaintArgs, chartArea, 0, spacing);
 						}
 
 						if (PostSeriesPaint != null)
 						{
-							PostSeriesPaint(this, e2, chartArea, 0, spacing);
+							PostSeriesPaint(this, chartPaintArgs, chartArea, 0, spacing);
 						}
 					}
 
@@ -1048,14 +1044,12 @@ namespace Renvaren.UICharts
 
 			if (m_chartPanel == null)
 			{
-				Rectangle chartAreaWoHOffset = m_chartArea;
+				Rectangle previousChartArea = m_chartArea;
 
 				int nAvailableWidth = nRectWidth - m_hAxisOffset.Total;
 				int nAvailableHeight = nRectHeight - m_vAxisOffset.Total;
 
-				UIAxis x = m_axisX;
-
-				x.RecalculateVisibleRange(nAvailableWidth);
+				m_axisX.RecalculateVisibleRange(nAvailableWidth);
 
 				m_axisY.OnPreparePaintY(g, nAvailableHeight);
 				m_axisSecondaryY.OnPreparePaintY(g, nAvailableHeight);
@@ -1068,10 +1062,10 @@ namespace Renvaren.UICharts
 				{
 					m_axisX.RecalculateVisibleRange(m_chartArea.Width);
 					// force the recalculation below
-					chartAreaWoHOffset.X = -1000;
+					previousChartArea.X = -1000;
 				}
 
-				if (chartAreaWoHOffset != m_chartArea)
+				if (previousChartArea != m_chartArea)
 				{
 					nAvailableHeight = nRectHeight - m_vAxisOffset.Total;
 
@@ -1348,14 +1342,14 @@ namespace Renvaren.UICharts
 
 		private void ProcessSeriesSelection(UIMouseEventArgs e)
 		{
-			Point ptMayse = e.ContentLocation;
+			Point ptMouse = e.ContentLocation;
 
-			if (this.ChartArea.Contains(ptMayse))
+			if (this.ChartArea.Contains(ptMouse))
 			{
 				Point locationChartArea = ChartArea.Location;
-				ptMayse.Offset(-locationChartArea.X, -locationChartArea.Y);
+				ptMouse.Offset(-locationChartArea.X, -locationChartArea.Y);
 				for (int i = 0; i < this.Series.Count; ++i)
-					this.Series[i].Select(ptMayse);
+					this.Series[i].Select(ptMouse);
 			}
 			else
 			{
@@ -1562,7 +1556,7 @@ namespace Renvaren.UICharts
 				double delta =  (m_mouseDownX - mousePos.X) / m_axisX.ActualPointSpacing;
 
 				// convert delta from points to argument measurement units
-				delta *= (double)m_axisX.MeasurementUnit;
+				delta *= m_axisX.MeasurementUnit;
 
 				dMinArg += delta;
 
@@ -1578,7 +1572,7 @@ namespace Renvaren.UICharts
 				double delta = (mousePos.Y - m_mouseDownY) / m_axisY.ActualPointSpacing;
 
 				// convert delta from points to argument measurement units
-				delta *= (double)m_axisY.MeasurementUnit;
+				delta *= m_axisY.MeasurementUnit;
 
 				dMinValue += delta;
 

@@ -257,8 +257,8 @@ namespace Renvaren.UICharts
 				{
 					return 0;
 				}
-				int tmp = m_chartAreaBackground.BorderThickness;
-				return tmp > 0 ? tmp : 0;
+				int borderThickness = m_chartAreaBackground.BorderThickness;
+				return borderThickness > 0 ? borderThickness : 0;
 			}
 		}
 
