@@ -357,7 +357,7 @@ public class ColumnView : SeriesView
 	/// All the chart tries to paint itself.
 	/// </summary>
 	protected internal override void OnPaint(UIChartPaintEventArgs e, Rectangle chartArea) {
-		Rectangle q = e.Clip.Rectangle;
+		Rectangle clipRect = e.Clip.Rectangle;
 		ValueRange r = e.AxisY.VisibleRange;
 		int[] dataRanges = this.DataRanges;
 		Graphics gr = e.Graphics;
@@ -366,8 +366,8 @@ public class ColumnView : SeriesView
 		if (XCount == 0) {
 			return;
 		}
-		int Left = q.Left;
-		int Right = q.Right;
+		int Left = clipRect.Left;
+		int Right = clipRect.Right;
 		m_barWidth = BarWidth;
 		m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 		if (r.m_min < 0.0 && r.m_max > 0.0) {
@@ -435,13 +435,13 @@ public class ColumnView : SeriesView
 		m_actSelBrush = m_actSelUIBrush.FillBrush;
 		if (m_barWidth < 8 && m_actBrush.Color.A > 0) {
 			if (visibleYRange.Min >= 0) {
-				return new DrawBarDelegate(DrawSolidBars1);
+				return new DrawBarDelegate(DrawSolidBarsAboveZero);
 			} else {
 				return new DrawBarDelegate(DrawSolidBars);
 			}
 		} else {
 			if (visibleYRange.Min >= 0) {
-				return new DrawBarDelegate(DrawBrushBars1);
+				return new DrawBarDelegate(DrawBrushBarsAboveZero);
 			} else {
 				return new DrawBarDelegate(DrawBrushBars);
 			}
@@ -468,34 +468,34 @@ public class ColumnView : SeriesView
 	/// <summary>
 	/// Draw column using cheap solid brush to improve performance in case of small bars.
 	/// </summary>
-	private void DrawSolidBars(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
+	private void DrawSolidBars(UIPaintEventArgs e, int x, int y, int h, bool bSelected) {
 		if (h > 0) {
-			g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
+			e.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
 		} else if (h < 0) {
-			g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, m_y0, m_barWidth, -h);
+			e.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, m_y0, m_barWidth, -h);
 		}
 	}
 
 	/// <summary>
 	/// Draw column using cheap solid brush to improve performance in case of small bars.
 	/// </summary>
-	private void DrawSolidBars1(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
-		g.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
+	private void DrawSolidBarsAboveZero(UIPaintEventArgs e, int x, int y, int h, bool bSelected) {
+		e.Graphics.FillRectangle(bSelected ? m_actSelBrush : m_actBrush, x, y, m_barWidth, h);
 	}
 
-	private void DrawBrushBars(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
+	private void DrawBrushBars(UIPaintEventArgs e, int x, int y, int h, bool bSelected) {
 		UIBrush br = bSelected ? m_actSelUIBrush : m_actUIBrush;
 		if (h > 0) {
-			br.Draw(g, new Rectangle(x, y, m_barWidth, h));
+			br.Draw(e, new Rectangle(x, y, m_barWidth, h));
 		} else if (h < 0) {
-			br.Draw(g, new Rectangle(x, m_y0, m_barWidth, -h));
+			br.Draw(e, new Rectangle(x, m_y0, m_barWidth, -h));
 		}
 	}
 
-	private void DrawBrushBars1(UIPaintEventArgs g, int x, int y, int h, bool bSelected) {
+	private void DrawBrushBarsAboveZero(UIPaintEventArgs e, int x, int y, int h, bool bSelected) {
 		if (h > 0) {
 			UIBrush br = bSelected ? m_actSelUIBrush : m_actUIBrush;
-			br.Draw(g, new Rectangle(x, y, m_barWidth, h));
+			br.Draw(e, new Rectangle(x, y, m_barWidth, h));
 		}
 	}
 

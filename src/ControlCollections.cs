@@ -223,8 +223,7 @@ namespace Renvaren.UICharts
 		}
 		internal double IndexToNumber(int index)
 		{
-			object obj = m_numValues[index];
-			return (double)(obj);
+			return (double)m_numValues[index];
 		}
 		internal double IndexToFloat(int index)
 		{
@@ -353,9 +352,9 @@ namespace Renvaren.UICharts
 		{
 			int System.Collections.IComparer.Compare(object x, object y)
 			{
-				double x2 = Convert.ToDouble(x);
-				double y2 = Convert.ToDouble(y);
-				return x2 == y2 ? 0 : x2 > y2 ? 1 : -1;
+				double xValue = Convert.ToDouble(x);
+				double yValue = Convert.ToDouble(y);
+				return xValue == yValue ? 0 : xValue > yValue ? 1 : -1;
 			}
 		}
 

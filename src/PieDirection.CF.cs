@@ -8,10 +8,10 @@ namespace Renvaren.UICharts
 		/// <summary>
 		/// The direction of the data points clockwise as for analog clock.
 		/// </summary>
-		Clockwise = (2 | 0x02 | 0x00) - 4,
+		Clockwise = -2,
 		/// <summary>
 		/// The direction of the data points angular to the clockwise.
 		/// </summary>
-		Anticlockwise = (2 | 0x02 | 0x00),
+		Anticlockwise = 2,
 	}
 }

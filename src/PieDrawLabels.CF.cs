@@ -142,7 +142,7 @@ namespace Renvaren.UICharts
 		private Rectangle GetLabelRect(ref int x, ref int y, out int xR, out int yR, double alpha, int R, int R0, int w, int h)
 		{
 			double cos_alpha = Math.Cos(alpha), sin_alpha = Math.Sin(alpha);
-			int ymax;
+			int labelTop;
 			int x0 = x, y0 = y;
 			xR = x0 + (int)(R * cos_alpha + .5);
 			yR = y0 - (int)(R * sin_alpha + .5);
@@ -159,26 +159,26 @@ namespace Renvaren.UICharts
 			y = y0 - (int)(R * sin_alpha + .5);
 			if (y < y0)
 			{
-				ymax = y - h;
+				labelTop = y - h;
 			}
 			else if (y == y0)
 			{
-				ymax = y - h / 2;
+				labelTop = y - h / 2;
 			}
 			else
 			{
-				ymax = y;
+				labelTop = y;
 			}
 			if (x > x0) {
-				return new Rectangle(x, ymax, w, h);
+				return new Rectangle(x, labelTop, w, h);
 			}
 			else if (x < x0)
 			{
-				return new Rectangle(x - w, ymax, w, h);
+				return new Rectangle(x - w, labelTop, w, h);
 			}
 			else
 			{
-				return new Rectangle(x - w / 2, ymax, w, h);
+				return new Rectangle(x - w / 2, labelTop, w, h);
 			}
 		}
 

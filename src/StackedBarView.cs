@@ -19,8 +19,8 @@ public class StackedBarView : ColumnView {
 	}
 
 
-	internal bool InitBrushes(UIChartPaintEventArgs e, List<Series> m_seriesGroup, int barWidth) {
-		int cnt = m_seriesGroup.Count;
+	internal bool InitBrushes(UIChartPaintEventArgs e, List<Series> seriesGroup, int barWidth) {
+		int cnt = seriesGroup.Count;
 		if (m_barFunctions == null) {
 			m_barFunctions = new DrawBarDelegate[cnt];
 		} else if (m_barFunctions.Length != cnt) {
@@ -28,7 +28,7 @@ public class StackedBarView : ColumnView {
 		}
 
 		for (int i = 0; i < cnt; ++i) {
-			ColumnView sv = m_seriesGroup[i].View as ColumnView;
+			ColumnView sv = seriesGroup[i].View as ColumnView;
 			sv.m_barWidth = barWidth;
 			m_barFunctions[i] = sv.GetDelegate(e.AxisY.VisibleRange);
 		}
@@ -95,12 +95,12 @@ public class StackedBarView : ColumnView {
 	/// <summary>
 	/// All the chart tries to paint itself.
 	/// </summary>
-	protected internal virtual void OnPaint(UIChartPaintEventArgs e, List<Series> m_seriesGroup, Rectangle chartArea) {
-		Rectangle q = e.Clip.Rectangle;
-		int groupSize = m_seriesGroup.Count;
+	protected internal virtual void OnPaint(UIChartPaintEventArgs e, List<Series> seriesGroup, Rectangle chartArea) {
+		Rectangle clipRect = e.Clip.Rectangle;
+		int groupSize = seriesGroup.Count;
 		int maxY = chartArea.Bottom;
-		int Left = q.Left;
-		int Right = q.Right;
+		int Left = clipRect.Left;
+		int Right = clipRect.Right;
 		int x = Left;
 		int idxSelection = GetViewSelection();
 
@@ -112,13 +112,13 @@ public class StackedBarView : ColumnView {
 		m_barWidth = BarWidth;
 		m_xBarShift = (int)((m_barWidth + 0.5) / 2.0);
 
-		InitBrushes(e, m_seriesGroup, m_barWidth);
+		InitBrushes(e, seriesGroup, m_barWidth);
 
 
 		int XCount = m_arguments.VisibleCount;
 		m_index = m_arguments.FirstVisibleIndex;
 		for (int i = 0; i < groupSize; ++i) {
-			int count = m_seriesGroup[i].VisibleCount;
+			int count = seriesGroup[i].VisibleCount;
 			if (XCount > count) {
 				XCount = count;
 			}
@@ -129,7 +129,7 @@ public class StackedBarView : ColumnView {
 				double sum = 0, scale = 1;
 				bool bSelected = idxSelection == i;
 				for (int j = 0; j < groupSize && m_series.m_viewType == ViewType.FullStackedBar; ++j)
-					sum += Math.Abs(m_seriesGroup[j].ToDouble(m_index));
+					sum += Math.Abs(seriesGroup[j].ToDouble(m_index));
 				if (sum > 0)
 					scale = 100 / sum;
 				sum = 0;
@@ -138,7 +138,7 @@ public class StackedBarView : ColumnView {
 
 				for (int j = 0; j < groupSize; ++j)
 				{
-					double d = m_seriesGroup[j].ToDouble(m_index);
+					double d = seriesGroup[j].ToDouble(m_index);
 					sum += d < 0 ? -d : d;
 					int y = m_Y.ToPixelPosition(sum * scale);
 					if (y < m_y0) {

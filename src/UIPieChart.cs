@@ -131,7 +131,6 @@ namespace Renvaren.UICharts
 
 			if (len > 0)
 			{
-				ChartTemplate viewTemplate = chart.ViewTemplate;
 				double direction, startAngle = chart.StartingRadian, alpha = chart.StartingRadian;
 				bool percentage = chart.NumericOptions.PercentFormat;
 				int rows =series.Rows;
@@ -167,11 +166,11 @@ namespace Renvaren.UICharts
 				// --------------------------
 				for (int j = 0; j < len; j++)
 				{
-					Series seri = series.Column[j];
+					Series column = series.Column[j];
 
-					if (seri != null && seri.DisplayType == DisplayType.PrimaryData)
+					if (column != null && column.DisplayType == DisplayType.PrimaryData)
 					{
-						double val = seri.ToDouble(seriesRow);
+						double val = column.ToDouble(seriesRow);
 
 						if (val > 0)
 						{
